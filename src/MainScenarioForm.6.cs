@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace SyneRix
+{
+    public partial class MainScenarioForm : Form
+    {
+    }
+}
