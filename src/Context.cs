@@ -3,7 +3,6 @@ using SyneRix.Data;
 using SyneRix.Evaluator;
 using SyneRix.Properties;
 using SyneRix.Scenario;
-using SyneRix.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

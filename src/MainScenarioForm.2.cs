@@ -1,5 +1,4 @@
 using SyneRix.Config;
-using SyneRix.Configurations;
 using SyneRix.Enums;
 using SyneRix.Errors;
 using SyneRix.Evaluator;
@@ -7,7 +6,6 @@ using SyneRix.InternelControl;
 using SyneRix.Properties;
 using SyneRix.Scenario;
 using SyneRix.Scenario.Controls;
-using SyneRix.Scenario.Offset;
 using SyneRix.Scenario.ValueTypeMenu;
 using Newtonsoft.Json;
 using System;

@@ -1,17 +1,9 @@
 using SyneRix.Config;
-using SyneRix.Controls;
-using SyneRix.Database;
 using SyneRix.Enums;
 using SyneRix.Errors;
 using SyneRix.Properties;
 using SyneRix.Scenario;
 using SyneRix.Scenario.Controls;
-using SyneRix.Scenario.Edit;
-using SyneRix.Scenario.Edit.Base;
-using SyneRix.Scenario.File;
-using SyneRix.Scenario.File.Base;
-using SyneRix.Scenario.Localized.Base;
-using SyneRix.ScenarioGenerator;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -52,7 +44,7 @@ namespace SyneRix {
 			// Edit controls open on selection, or on double-click or Space, depending on the
 			// EditPanelDisplayType setting. Any other value opens no edit panel from the tree.
 			var editPanelDisplayType = (EditPanelDisplayType) Settings.Default.EditPanelDisplayType;
-			if (editPanelDisplayType == EditPanelDisplayType.Always) {
+			if (editPanelDisplayType == EditPanelDisplayType.Select) {
 				scenarioTreeView.AfterSelect += OnTreeViewAfterSelect;
 			} else if (editPanelDisplayType == EditPanelDisplayType.DoubleClick) {
 				scenarioTreeView.NodeMouseDoubleClick += OnTreeViewNodeDoubleClick;

@@ -4,7 +4,6 @@ using SyneRix.InternelControl;
 using SyneRix.Properties;
 using SyneRix.Scenario;
 using SyneRix.Scenario.Controls;
-using SyneRix.Scenario.Controls.MenuInputControl;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;

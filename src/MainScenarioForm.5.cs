@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using SyneRix.Config;
-using SyneRix.Helpers;
 using SyneRix.InternelControl;
 using SyneRix.Scenario;
 using SyneRix.Scenario.Controls;

@@ -16,9 +16,7 @@ using SyneRix.Properties;
 using SyneRix.Scenario;
 using SyneRix.Scenario.Controls;
 using SyneRix.Scenario.DisplayForm;
-using SyneRix.Scenario.DisplayOption;
 using SyneRix.Scenario.ValueTypeMenu;
-using SyneRix.Scenario.ValueTypeMenu.Part;
 
 using Newtonsoft.Json;
 

@@ -1,5 +1,4 @@
 using SyneRix.Scenario.Controls;
-using SyneRix.Scenario.Xml;
 using System;
 using System.Collections.Generic;
 

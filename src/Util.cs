@@ -53,7 +53,7 @@ namespace SyneRix {
             // BitConverter follows machine order, which is little-endian on the platforms this
             // runs on, so reversing yields big-endian.
             if (!isLittleEndian) {
-                bytes = bytes.Reverse().ToArray();
+                bytes = Enumerable.Reverse(bytes).ToArray();
             }
             return bytes;
         }
@@ -62,7 +62,7 @@ namespace SyneRix {
             byte[] bytes = BitConverter.GetBytes(value);
 
             if (!isLittleEndian) {
-                bytes = bytes.Reverse().ToArray();
+                bytes = Enumerable.Reverse(bytes).ToArray();
             }
             return bytes;
         }
@@ -203,7 +203,7 @@ namespace SyneRix {
             // bytes.
             byte[] dataBytes = new byte[] { bytes[start + 0], bytes[start + 1], bytes[start + 2], bytes[start + 3] };
             if (!isLittleEndian) {
-                dataBytes = dataBytes.Reverse().ToArray();
+                dataBytes = Enumerable.Reverse(dataBytes).ToArray();
             }
             return BitConverter.ToInt32(dataBytes, 0);
         }
@@ -228,7 +228,7 @@ namespace SyneRix {
         public static int ToUInt16(IReadOnlyList<byte> bytes, int start = 0, bool isLittleEndian = true) {
             byte[] dataBytes = new byte[] { bytes[start + 0], bytes[start + 1] };
             if (!isLittleEndian) {
-                dataBytes = dataBytes.Reverse().ToArray();
+                dataBytes = Enumerable.Reverse(dataBytes).ToArray();
             }
             return BitConverter.ToUInt16(dataBytes, 0);
         }

@@ -353,7 +353,7 @@ namespace SyneRix.Scenario
             return MenuConfigure.GetMenuConfigurationValues("MenuName", menuNumber, true, '#')?[0];
         }
 
-        public static (Color?, Color?) GetMenuNodeColors(int menuNumber)
+        public static (Color? BackColor, Color? ForeColor) GetMenuNodeColors(int menuNumber)
         {
             var foreColor = MenuConfigure.GetMenuForeColor(menuNumber);
             return (MenuConfigure.GetMenuBackColor(menuNumber), foreColor);

@@ -1,5 +1,4 @@
 using SyneRix.Config;
-using SyneRix.Controls;
 using SyneRix.Extensions;
 using SyneRix.ResourcesFile;
 using System.Linq;

@@ -75,7 +75,7 @@ namespace SyneRix.Scenario.DisplayForm {
             this.Controls.Add(this.pbLetters);
             this.Controls.Add(this.pbFace);
             this.Name = "PreviewTalkDialogForm";
-            this.Text = "PreviewTalkDialogForm";
+            this.Text = "대사 미리보기";
             ((System.ComponentModel.ISupportInitialize)(this.pbLetters)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbFace)).EndInit();
             this.pbNonameTalk.ResumeLayout(false);

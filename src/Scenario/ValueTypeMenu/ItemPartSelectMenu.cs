@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SyneRix.Attributes;
 using SyneRix.Config;
 using static SyneRix.Config.GameConfigure;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows.Forms;
-using SyneRix.Attributes;
 using SyneRix.Data;
 using SyneRix.Errors;
 using SyneRix.Evaluator;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using SyneRix.Attributes;
 
 namespace SyneRix.Scenario.ValueTypeMenu
 {
