@@ -431,14 +431,13 @@ namespace SyneRix.Data
 
 
         /// <summary>
-        /// Reports false until InitLsIndexes has been run, since it does not trigger reading the
-        /// index itself.
+        /// Reads the index on first access; false when the file could not be read.
         /// </summary>
         public bool IsCompression
         {
             get
             {
-                return IndexInfos?.IsCompression ?? false;
+                return IndexInfoCollection?.IsCompression ?? false;
             }
         }
 
