@@ -88,10 +88,11 @@ namespace SyneRix
             fileBytes.AddRange(sceneBytes);
 
             // Only entries whose menu number is a goto are patched; each pair is (absolute
-            // position of the goto, index of the menu whose position it should jump to).
+            // position of the goto, index of the menu whose position it should jump to, which the
+            // goto stores as its value at position + 4).
             foreach (var (relativePosition, targetMenuNumber) in
                 gotoMenusOffset.Where(kv => TargetScenarioTreeNode.IsGotoMenu(kv.Value.MenuNumber))
-                    .Select(kv => (kv.Value.Position, kv.Key)))
+                    .Select(kv => (kv.Value.Position, Util.ToInt32(fileBytes, kv.Value.Position + 4, true))))
             {
                 var currentOffsetValue =(int)targetMenuNumber;
                 try

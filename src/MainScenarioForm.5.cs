@@ -37,6 +37,23 @@ namespace SyneRix
             SaveSelectedTab();
         }
 
+        private void menuSaveAllFiles_Click(object sender, EventArgs e)
+        {
+            foreach (TabPage tabPage in tabFile.TabPages)
+            {
+                if (tabPage.Tag is TabFileInfo info)
+                {
+                    SaveFile(info);
+                }
+            }
+        }
+
+        private void menuInformation_Click(object sender, EventArgs e)
+        {
+            MessageBox.Show($"{Text}\n{Application.ProductName} {GetType().Assembly.GetName().Version}", "정보",
+                MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
         private void menuSetFolderPath_Click(object sender, EventArgs e)
         {
             SetGameFolderPath();

@@ -188,6 +188,7 @@ namespace SyneRix
             this.menuSaveAllFiles.Enabled = false;
             this.menuSaveAllFiles.Name = "menuSaveAllFiles";
             this.menuSaveAllFiles.Text = "모든 파일 저장(&L)";
+            this.menuSaveAllFiles.Click += new System.EventHandler(this.menuSaveAllFiles_Click);
             // 
             // toolStripMenuItem2
             // 
@@ -496,6 +497,7 @@ namespace SyneRix
             // 
             this.menuInformation.Name = "menuInformation";
             this.menuInformation.Text = "정보(&A)";
+            this.menuInformation.Click += new System.EventHandler(this.menuInformation_Click);
             // 
             // menuHelp
             // 

@@ -104,6 +104,21 @@ namespace SyneRix
 
         private void ShowNotFound()
         {
+            MessageBox.Show("찾는 항목이 없습니다.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>
+        /// With 텍스트 검색 checked a node matches when its text contains the search text;
+        /// otherwise a menu node matches by its menu number.
+        /// </summary>
+        private bool IsMatch(ScenarioTreeNode node, int menuNumber)
+        {
+            if (this.radioButton1.Checked)
+            {
+                return node.Text.Contains(this.tbSearchText.Text);
+            }
+
+            return node.Info.ItemInfo != null && node.Info.ItemInfo.MenuNumber == menuNumber;
         }
 
         private void btnFindNext_Click(object sender, EventArgs e)
@@ -123,12 +138,11 @@ namespace SyneRix
             var treeView = this.searchingForm.SelectedFileInfo.TreeView;
 
             // The walk begins at the node next to the selection, so the selection itself never
-            // matches. Nodes without ItemInfo are skipped. A node that is not a ScenarioTreeNode
-            // ends the walk.
+            // matches. A node that is not a ScenarioTreeNode ends the walk.
             var nextNode = treeView.SelectedNode.GetNextNode() as ScenarioTreeNode;
             while (nextNode != null)
             {
-                if (nextNode.Info.ItemInfo != null && nextNode.Info.ItemInfo.MenuNumber == menuNumber)
+                if (this.IsMatch(nextNode, menuNumber))
                 {
                     treeView.SelectedNode = nextNode;
                     break;
@@ -162,7 +176,7 @@ namespace SyneRix
             var prevNode = treeView.SelectedNode.GetPrevNode() as ScenarioTreeNode;
             while (prevNode != null)
             {
-                if (prevNode.Info.ItemInfo != null && prevNode.Info.ItemInfo.MenuNumber == menuNumber)
+                if (this.IsMatch(prevNode, menuNumber))
                 {
                     treeView.SelectedNode = prevNode;
                     break;

@@ -11,11 +11,23 @@ using System.Windows.Forms;
 //대사 대화창(noname_talk)
 namespace SyneRix.Scenario.DisplayForm {
     public partial class PreviewTalkDialogForm : BaseDisplayForm {
+        /// <summary>
+        /// Text placement and line height as in the choice preview.
+        /// </summary>
+        private const int StartX = 28;
+        private const int StartY = 4;
+        private const int LineHeight = 20;
+
         private string[] lines;
         private Bitmap bitmap;
+        /// <summary>
+        /// The first line of the page that ShowNextTalk draws.
+        /// </summary>
+        private int pageStart;
 
         public PreviewTalkDialogForm() {
             InitializeComponent();
+            pbLetters.Click += (sender, e) => ShowNextTalk();
         }
 
         public override IEnumerable<int> GetSpecificMenuNumbers() {
@@ -23,7 +35,20 @@ namespace SyneRix.Scenario.DisplayForm {
             return new[] { 20 };
         }
 
+        /// <summary>
+        /// Draws the next page of lines on a copy of the dialog image. A page holds as many lines
+        /// as the image does at LineHeight; after the last page the first one comes again.
+        /// </summary>
         private void ShowNextTalk() {
+            int linesPerPage = Math.Max(1, bitmap.Height / LineHeight);
+            Bitmap page = new Bitmap(bitmap);
+            FontHelper.DrawLines(page, new Point(StartX, StartY), string.Join("\n", lines.Skip(pageStart).Take(linesPerPage)), 0, LineHeight, Color.Black, true);
+            pbLetters.Image = page;
+
+            pageStart += linesPerPage;
+            if (pageStart >= lines.Length) {
+                pageStart = 0;
+            }
         }
 
         public override void SetValues(IReadOnlyList<IScenarioValueType> values) {
@@ -31,7 +56,7 @@ namespace SyneRix.Scenario.DisplayForm {
             bitmap = (Bitmap)res.GetImage(9);
             // Each talk line is kept separately, split on '\n'.
             lines = ((string)values[0].GetValue()).Split('\n').ToArray();
-            pbLetters.Image = bitmap;
+            ShowNextTalk();
 
             // pbLetters is AutoSize, so these lines must come after Image is set for its new size
             // to count.

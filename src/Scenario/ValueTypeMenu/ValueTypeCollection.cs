@@ -21,6 +21,14 @@ namespace SyneRix.Scenario.ValueTypeMenu
 
         private IReadOnlyList<BaseValueTypeMenu> menus;
         private IReadOnlyList<IReadOnlyList<SimpleValueTypeMenu>> simpleValueTypeMenus;
+        /// <summary>
+        /// Each row's values when the list was filled, for 복원.
+        /// </summary>
+        private IReadOnlyList<object[]> initialValues;
+        /// <summary>
+        /// The row values kept by 복사.
+        /// </summary>
+        private object[] copiedValues;
 
         public ValueTypeCollection()
         {
@@ -57,37 +65,7 @@ namespace SyneRix.Scenario.ValueTypeMenu
                     {
                         int selectedIndex = lbList.SelectedIndex;
                         result[selectedIndex][menuIndex].SetValue(value);
-
-                        Dictionary<string, object> variableTable =
-                            new Dictionary<string, object>();
-                        for (int j = 0; j < groupCount; j++)
-                        {
-                            // Formula variables are named $0, $1 and so on, in argMenus order.
-                            variableTable[$"${j}"]
-                                = result[selectedIndex][j].Value;
-                        }
-
-                        try
-                        {
-                            Context context = new Context(variableTable);
-                            // Uses the format stored by SetListItems.
-                            string displayItem = displayItemFormat.Eval(context);
-                            // A blank result keeps the row's current label.
-                            if (!string.IsNullOrWhiteSpace(displayItem))
-                            {
-                                lbList.Items[selectedIndex] = displayItem;
-                            }
-                        }
-                        catch (Exception exception)
-                        {
-                            // Failure propagates out of the ValueWillChange handler to whichever
-                            // menu raised it.
-                            throw new ProgramException(
-                                "리스트 이름을 파싱하는 데에 실패했습니다.",
-                                exception,
-                                new ProgramExceptionArg("selectedIndex", selectedIndex),
-                                new ProgramExceptionArg("displayItemFormat", displayItemFormat));
-                        }
+                        RenameItem(selectedIndex);
                     }
                 });
             }
@@ -134,6 +112,7 @@ namespace SyneRix.Scenario.ValueTypeMenu
         public void SetListItems(Node<string> givenDisplayItemFormat)
         {
             displayItemFormat = givenDisplayItemFormat;
+            initialValues = simpleValueTypeMenus.Select(row => row.Select(menu => menu.GetValue()).ToArray()).ToList();
             for(int i = 0; i < collectionCount; i++)
             {
                 Dictionary<string, object> variableTable
@@ -206,19 +185,86 @@ namespace SyneRix.Scenario.ValueTypeMenu
             }
         }
 
+        /// <summary>
+        /// Re-evaluates the display formula for one row and renames it. A blank result keeps the
+        /// row's current label.
+        /// </summary>
+        private void RenameItem(int selectedIndex)
+        {
+            Dictionary<string, object> variableTable =
+                new Dictionary<string, object>();
+            for (int j = 0; j < groupCount; j++)
+            {
+                // Formula variables are named $0, $1 and so on, in argMenus order.
+                variableTable[$"${j}"]
+                    = simpleValueTypeMenus[selectedIndex][j].Value;
+            }
+
+            try
+            {
+                Context context = new Context(variableTable);
+                // Uses the format stored by SetListItems.
+                string displayItem = displayItemFormat.Eval(context);
+                if (!string.IsNullOrWhiteSpace(displayItem))
+                {
+                    lbList.Items[selectedIndex] = displayItem;
+                }
+            }
+            catch (Exception exception)
+            {
+                // Failure propagates out of the ValueWillChange handler to whichever menu raised
+                // it.
+                throw new ProgramException(
+                    "리스트 이름을 파싱하는 데에 실패했습니다.",
+                    exception,
+                    new ProgramExceptionArg("selectedIndex", selectedIndex),
+                    new ProgramExceptionArg("displayItemFormat", displayItemFormat));
+            }
+        }
+
+        /// <summary>
+        /// Writes values into the selected row, shows them in the editor menus and renames the row.
+        /// The row is written after each editor, so its value wins over what the editor reports.
+        /// </summary>
+        private void SetSelectedRowValues(IReadOnlyList<object> values)
+        {
+            int selectedIndex = lbList.SelectedIndex;
+            if (selectedIndex == -1)
+            {
+                return;
+            }
+
+            for (int i = 0; i < menus.Count; i++)
+            {
+                menus[i].SetValue(values[i]);
+                simpleValueTypeMenus[selectedIndex][i].SetValue(values[i]);
+            }
+
+            RenameItem(selectedIndex);
+        }
+
         private void menuCopyItem_Click(object sender, EventArgs e)
         {
-            
+            if (lbList.SelectedIndex != -1)
+            {
+                copiedValues = simpleValueTypeMenus[lbList.SelectedIndex].Select(menu => menu.GetValue()).ToArray();
+            }
         }
 
         private void menuPasteItem_Click(object sender, EventArgs e)
         {
-            
+            if (copiedValues != null)
+            {
+                SetSelectedRowValues(copiedValues);
+            }
         }
 
         private void menuRestore_Click(object sender, EventArgs e)
         {
-            
+            if (initialValues != null && lbList.SelectedIndex != -1)
+            {
+                SetSelectedRowValues(initialValues[lbList.SelectedIndex]);
+            }
         }
     }
 }
