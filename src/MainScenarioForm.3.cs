@@ -79,7 +79,7 @@ namespace SyneRix {
 			// empty step.
 			fileInfo.History.Capture(fileInfo.History.GetCurrentSnapshot());
 			foreach (TreeNode node in removableNodes) {
-				fileInfo.TreeView.Nodes.Remove(node);
+				node.Remove();
 			}
 			DenoteSelectedFile();
 			ValidateMenus();

@@ -44,7 +44,9 @@ namespace SyneRix.Config
         {
             try
             {
-                string value = ConfigurationManager.AppSettings.Get(key);
+                // Read from the file that AddUpdateAppSettings writes: Mono keeps serving the
+                // cached AppSettings after RefreshSection.
+                string value = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings[key]?.Value;
 
                 return value;
             }

@@ -18,6 +18,16 @@ namespace SyneRix.Scenario.Controls {
         }
 
         /// <summary>
+        /// TreeNode.Clone copies only the TreeNode members, so the clone shares this node's Info:
+        /// moving a node by cloning it keeps its Uid, values and Index.
+        /// </summary>
+        public override object Clone() {
+            var node = (ScenarioTreeNode)base.Clone();
+            node.Info = Info;
+            return node;
+        }
+
+        /// <summary>
         /// True only for Menu-type nodes. The item returned can still be null if the node has no
         /// ItemInfo.
         /// </summary>
