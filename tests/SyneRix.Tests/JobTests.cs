@@ -127,6 +127,8 @@ namespace SyneRix.Tests
                     var node = editor.Find(0x0B);
                     editor.Select(node);
                     var box = EditPanel.Find<DefaultLongNumber>(editor).Single();
+                    // A value past int raises no change while typing.
+                    Private.Field<TextBox>(box, "tbValue").Text = "99999999999";
                     Private.Field<TextBox>(box, "tbValue").Text = "2500";
                     EditPanel.ApplyButton(editor).PerformClick();
                     Assert.Equal("0B : 자금 2500", node.Text);

@@ -42,7 +42,7 @@ namespace SyneRix.Scenario.ValueTypeMenu
             tbValue.Text = value.ToString();
         }
 
-        private void tbValue_TextChanged(object sender, EventArgs e)
+        protected virtual void tbValue_TextChanged(object sender, EventArgs e)
         {
             // Empty or whitespace text raises no change event, so clearing the box while typing
             // doesn't report a value.
