@@ -15,9 +15,9 @@ namespace SyneRix.Scenario.DisplayForm {
         /// Row 0 holds the speaker name and choices start at row 1. Hover maps a mouse Y to a row
         /// as (Y - StartY) / LineHeight.
         /// </summary>
-        private const int StartX = 28;
-        private const int StartY = 4;
-        private const int LineHeight = 20;
+        internal const int StartX = 28;
+        internal const int StartY = 4;
+        internal const int LineHeight = 20;
 
         private string content = "";
         private int choiceCount;

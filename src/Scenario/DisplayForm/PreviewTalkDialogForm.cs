@@ -11,13 +11,6 @@ using System.Windows.Forms;
 //대사 대화창(noname_talk)
 namespace SyneRix.Scenario.DisplayForm {
     public partial class PreviewTalkDialogForm : BaseDisplayForm {
-        /// <summary>
-        /// Text placement and line height as in the choice preview.
-        /// </summary>
-        private const int StartX = 28;
-        private const int StartY = 4;
-        private const int LineHeight = 20;
-
         private string[] lines;
         private Bitmap bitmap;
         /// <summary>
@@ -36,13 +29,14 @@ namespace SyneRix.Scenario.DisplayForm {
         }
 
         /// <summary>
-        /// Draws the next page of lines on a copy of the dialog image. A page holds as many lines
-        /// as the image does at LineHeight; after the last page the first one comes again.
+        /// Draws the next page of lines on a copy of the dialog image, placed as in the choice
+        /// preview. A page holds as many lines as the image does at the choice preview's line
+        /// height; after the last page the first one comes again.
         /// </summary>
         private void ShowNextTalk() {
-            int linesPerPage = Math.Max(1, bitmap.Height / LineHeight);
+            int linesPerPage = Math.Max(1, bitmap.Height / PreviewChoiceDialogForm.LineHeight);
             Bitmap page = new Bitmap(bitmap);
-            FontHelper.DrawLines(page, new Point(StartX, StartY), string.Join("\n", lines.Skip(pageStart).Take(linesPerPage)), 0, LineHeight, Color.Black, true);
+            FontHelper.DrawLines(page, new Point(PreviewChoiceDialogForm.StartX, PreviewChoiceDialogForm.StartY), string.Join("\n", lines.Skip(pageStart).Take(linesPerPage)), 0, PreviewChoiceDialogForm.LineHeight, Color.Black, true);
             pbLetters.Image = page;
 
             pageStart += linesPerPage;
