@@ -448,7 +448,7 @@ namespace SyneRix.Tests
                 {
                     await editor.Open(path);
                     editor.Select(editor.Find(0x12));
-                    var button = EditPanel.Find<Button>(editor).Single(control => control.Text == "선택문 미리보기");
+                    Assert.Contains(EditPanel.Find<Button>(editor), button => button.Text == "선택문 미리보기");
                     using (var preview = new PreviewChoiceDialogForm())
                     {
                         preview.SetValues(EditPanel.Find<BaseValueTypeMenu>(editor).ToList());
