@@ -167,13 +167,13 @@ namespace SyneRix.Compression {
                     memoryStream.Write(dest, 0, new_length);
 
                     lenSrc = length_compressed = new_length;
-
-                    //edit header
-                    memoryStream.Seek(curOffset - 12, SeekOrigin.Begin);
-                    memoryStream.Write(Util.GetBytes(lenSrc, false), 0, 4);
-                    memoryStream.Write(Util.GetBytes(length_compressed, false), 0, 4);
-                    memoryStream.Write(Util.GetBytes(nextOffset, false), 0, 4);
                 }
+
+                //edit header
+                memoryStream.Seek(curOffset - 12, SeekOrigin.Begin);
+                memoryStream.Write(Util.GetBytes(lenSrc, false), 0, 4);
+                memoryStream.Write(Util.GetBytes(length_compressed, false), 0, 4);
+                memoryStream.Write(Util.GetBytes(nextOffset, false), 0, 4);
             }
 
             input.Seek(0, SeekOrigin.Begin);

@@ -94,8 +94,10 @@ namespace SyneRix.Config
         /// <returns> 키에 해당하는 값 </returns>
         private static string GetDefaultConfigureValue(GameConfigureKey key)
         {
-            // Any failure here, including a key absent from the bundled defaults, is swallowed and
-            // yields an empty string, so GetIntValue would then fail converting it.
+            // A key absent from the bundled defaults yields an empty string, so GetIntValue would
+            // then fail converting it; a default that was read is returned even when it cannot be
+            // copied into the current config.
+            var value = string.Empty;
             try
             {
                 var keyName = key.ToString();
@@ -103,8 +105,10 @@ namespace SyneRix.Config
                 // OpenMappedExeConfiguration only reads from a file path.
                 var tempName = Path.GetTempFileName();
                 File.WriteAllText(tempName, Resources.Default);
-                var value = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = tempName }, ConfigurationUserLevel.None)
-                                                .AppSettings.Settings[keyName].Value;
+                var settings = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = tempName }, ConfigurationUserLevel.None)
+                                                   .AppSettings.Settings;
+                File.Delete(tempName);
+                value = settings[keyName].Value;
 
                 // The default found is copied into the current config file and cache, so later
                 // reads of this key no longer reach the defaults.
@@ -115,9 +119,9 @@ namespace SyneRix.Config
             catch (Exception)
             {
 
-                // Nothing is saved on failure, so each later read of this key retries the
-                // defaults.
-                return string.Empty;
+                // A failure before the cache is updated leaves the key uncached, so later reads
+                // of this key retry the defaults.
+                return value;
             }
         }
 

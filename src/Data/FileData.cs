@@ -523,7 +523,7 @@ namespace SyneRix.Data
         }
 
         /// <summary>
-        /// Reads twelve-byte entries from offset 0x110, each holding three little-endian int32
+        /// Reads twelve-byte entries from offset 0x110, each holding three big-endian int32
         /// values, until one whose first length is zero.
         /// </summary>
         public void InitLsIndexes()
@@ -545,13 +545,12 @@ namespace SyneRix.Data
                 _ = CurrentStream.Seek(0x110, SeekOrigin.Begin);
                 byte[] bytes = new byte[4];
 
-                // The loop ends only on a zero length; a file with no zero entry runs to its end,
-                // where zero-filled reads produce a zero length and stop the loop.
+                // The loop ends on a zero length; a file with no zero entry runs to its end, where
+                // a short read counts as a zero length and stops the loop.
                 while (true)
                 {
                     CompressionAlgorithms.Ls11IndexInfo indexInfo = new CompressionAlgorithms.Ls11IndexInfo();
-                    _ = CurrentStream.Read(bytes, 0, 4);
-                    indexInfo.Length1 = Util.ToInt32(bytes, 0, false);
+                    indexInfo.Length1 = CurrentStream.Read(bytes, 0, 4) < 4 ? 0 : Util.ToInt32(bytes, 0, false);
 
                     if (indexInfo.Length1 == 0)
                     {

@@ -12,13 +12,14 @@ namespace SyneRix.Extensions
 		public static Image SetOpacity(this Image image, float opacity)
 		{
 			Bitmap bitmap = new Bitmap(image.Width, image.Height);
-			Graphics graphics = Graphics.FromImage(bitmap);
-			ColorMatrix colorMatrix = new ColorMatrix();
-			colorMatrix.Matrix33 = opacity;
-			ImageAttributes imageAttr = new ImageAttributes();
-			imageAttr.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
-			graphics.DrawImage(image, new Rectangle(0, 0, bitmap.Width, bitmap.Height), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttr);
-			graphics.Dispose();
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			using (ImageAttributes imageAttr = new ImageAttributes())
+			{
+				ColorMatrix colorMatrix = new ColorMatrix();
+				colorMatrix.Matrix33 = opacity;
+				imageAttr.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+				graphics.DrawImage(image, new Rectangle(0, 0, bitmap.Width, bitmap.Height), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttr);
+			}
 			return bitmap;
 		}
 	}

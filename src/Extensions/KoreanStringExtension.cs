@@ -639,7 +639,7 @@ namespace SyneRix.Extensions
 
 		private static bool IsInHangulSyllableRange(this char source)
 		{
-			return IsInRange('\uac00', source, '\ud79f');
+			return IsInRange('\uac00', source, '\ud7a3');
 		}
 
 		private static bool IsCharacterLevel1(this char source)

@@ -27,7 +27,7 @@ namespace SyneRix.FontGraphics
 				int num2 = Util.GetAsciiCode(letter);
 				// Codes in these two ranges come from the full-width font file; everything else
 				// comes from the half-width file.
-				if (num2 >= 41377 && num2 <= 44798 || num2 >= 45217 && num2 <= 51454)
+				if (num2 >= 41377 && num2 <= 44286 || num2 >= 45217 && num2 <= 51454)
 				{
 					BinaryFileData binaryFileData = new BinaryFileData(Path.Combine(Settings.Default.CurrentFolderPath, GameConfigure.GetValue(GameConfigureKey.AllFontFileName)));
 					// Each glyph record is 30 bytes, and the 28 pixel bytes start 2 bytes in. For

@@ -301,7 +301,7 @@ namespace SampleGame
         private static byte[] DrawFullWidthFont()
         {
             var font = new byte[(36 * 94 + 94) * 30];
-            foreach (var first in Enumerable.Range(0xA1, 14).Concat(Enumerable.Range(0xB0, 25)))
+            foreach (var first in Enumerable.Range(0xA1, 12).Concat(Enumerable.Range(0xB0, 25)))
             {
                 for (var second = 0xA1; second <= 0xFE; second++)
                 {

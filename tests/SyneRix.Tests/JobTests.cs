@@ -398,6 +398,15 @@ namespace SyneRix.Tests
             Assert.Equal(SampleGame.Program.CharacterNames, Program.GameData.Characters.Select(character => character.Name));
             Assert.Equal(SampleGame.Program.FaceIndexOf(3), Program.GameData.Characters[3].FaceIndex);
             Assert.False(new E5FileData(dataPath).IsCompression);
+
+            // An index whose last entry runs into the end of the file, with no zero entry after it.
+            var noEnd = Path.Combine(folder, "noend.e5");
+            var header = new byte[0x11C];
+            new[] { 1, 1, 0x200 }.SelectMany(value => Util.GetBytes(value, false)).ToArray().CopyTo(header, 0x110);
+            File.WriteAllBytes(noEnd, header);
+            var entries = Task.Run(() => new E5FileData(noEnd).IndexInfoCollection.Count);
+            Assert.True(entries.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(1, entries.Result);
             Assert.Equal(SampleGame.Program.ClassNames, Program.ExeData.ClassNames);
             Assert.Equal(new[] { "나무검", "철검", "청동창", "장창", "단궁", "장궁", "철퇴", "부채", "별의 검" }, Program.GetWeapons().Select(item => item.Name));
             Assert.Equal(new[] { "가죽갑옷", "철갑옷", "비단옷", "도포", "별의 갑옷" }, Program.GetArmors().Select(item => item.Name));
@@ -429,6 +438,12 @@ namespace SyneRix.Tests
                 Assert.Equal(17, GameConfigure.GetIntValue(GameConfigureKey.ClassCount));
                 Assert.Equal(30, GameConfigure.GetIntValue(GameConfigureKey.TrackCount));
                 Assert.Contains("key=\"TrackCount\" value=\"30\"", File.ReadAllText(path));
+
+                // A config that can't be written, inside a file, still gives the default it read.
+                Settings.Default.CurrentConfigType = Path.Combine("Default.config", "Test.config");
+                TestEnvironment.GameConfigureCache().Clear();
+                GameConfigure.LoadConfigure();
+                Assert.Equal(30, GameConfigure.GetIntValue(GameConfigureKey.TrackCount));
             }
             finally
             {

@@ -130,6 +130,8 @@ namespace SyneRix.Tests
             Assert.False(Eval("1,3", 2));
             Assert.False(Eval("!2", 2));
             Assert.True(Eval("!2", 3));
+            Assert.True(Eval("($0>=3)", 3));
+            Assert.False(Eval("!($0>=3)", 3));
         }
 
         [Fact]
@@ -154,6 +156,7 @@ namespace SyneRix.Tests
             Assert.Equal(new[] { "a", "b#c", "" }, Split("a# b\\#c#", false));
             Assert.Equal(new[] { "a", "b\\#c", "" }, Split("a# b\\#c#", true));
             Assert.Equal(new[] { "" }, Split("", false));
+            Assert.Equal(new[] { "a", "b" }, StringsParser.Parse("a\tb", '\t').Eval(Context.Default));
         }
 
         [Fact]
@@ -367,24 +370,33 @@ namespace SyneRix.Tests
             var packed = Enumerable.Range(0, (bits.Count + 7) / 8)
                                    .Select(i => (byte)Enumerable.Range(0, 8).Sum(j => i * 8 + j < bits.Count ? bits[i * 8 + j] << (7 - j) : 0))
                                    .ToArray();
-            var file = new byte[0x200 + packed.Length];
+            // A stored entry, "xyz" with both lengths 3, comes before the compressed one.
+            var file = new byte[0x203 + packed.Length];
             for (var i = 0; i < 256; i++)
             {
                 file[0x10 + i] = (byte)i;
             }
 
-            Array.Copy(Util.GetBytes(packed.Length, false), 0, file, 0x110, 4);
-            Array.Copy(Util.GetBytes(10, false), 0, file, 0x114, 4);
-            Array.Copy(Util.GetBytes(0x200, false), 0, file, 0x118, 4);
-            Array.Copy(packed, 0, file, 0x200, packed.Length);
+            void Entry(int at, params int[] values)
+            {
+                for (var i = 0; i < 3; i++)
+                {
+                    Array.Copy(Util.GetBytes(values[i], false), 0, file, at + i * 4, 4);
+                }
+            }
+
+            Entry(0x110, 3, 3, 0x200);
+            Entry(0x11C, packed.Length, 10, 0x203);
+            Encoding.ASCII.GetBytes("xyz").CopyTo(file, 0x200);
+            Array.Copy(packed, 0, file, 0x203, packed.Length);
 
             using (var stream = new MemoryStream())
             {
                 stream.Write(file, 0, file.Length);
                 new Ls11().Decode(stream);
                 var decoded = stream.ToArray();
-                Assert.Equal("abcabcabcX", Encoding.ASCII.GetString(decoded, 0x200, 10));
-                Assert.Equal(10, Util.ToInt32(decoded, 0x110, false));
+                Assert.Equal("xyzabcabcabcX", Encoding.ASCII.GetString(decoded, 0x200, 13));
+                Assert.Equal(new[] { 3, 3, 0x200, 10, 10, 0x203, 0 }, Enumerable.Range(0, 7).Select(i => Util.ToInt32(decoded, 0x110 + i * 4, false)));
             }
         }
 

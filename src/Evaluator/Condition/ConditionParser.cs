@@ -121,20 +121,30 @@ namespace SyneRix.Evaluator.Condition
         }
 
         /// <summary>
-        /// '(' is handled the same as '!', so a parenthesized condition is negated. ')' is never
-        /// consumed and ends parsing with an error at ParseExpression.
+        /// '!' negates the condition after it; '(' groups a condition up to its ')'.
         /// </summary>
         private Node<bool> ParseNegation(string defulatVariableName)
         {
             switch (tokenizer.Token)
             {
                 case ConditionToken.Negation:
-                case ConditionToken.OpenParens:
                     {
                         this.tokenizer.NextToken();
                         return new NodeNegation(
                           this.ParseNegation(defulatVariableName),
                           a => !a);
+                    }
+                case ConditionToken.OpenParens:
+                    {
+                        this.tokenizer.NextToken();
+                        var exp = this.ParseNegation(defulatVariableName);
+                        if (this.tokenizer.Token != ConditionToken.CloseParens)
+                        {
+                            throw new SyntaxException("ConditionParser", "Missing close parenthesis");
+                        }
+
+                        this.tokenizer.NextToken();
+                        return exp;
                     }
             }
 

@@ -7,7 +7,7 @@ namespace SyneRix.Evaluator.Strings
 {
     /// <summary>
     /// Splits text on a single separator character, with backslash escaping. Leading whitespace
-    /// before each token is skipped.
+    /// other than the separator is skipped before each token.
     /// </summary>
     public class StringsTokenizer : Tokenizer<StringsToken>
     {
@@ -31,7 +31,7 @@ namespace SyneRix.Evaluator.Strings
 
         public override void NextToken()
         {
-            while (char.IsWhiteSpace(this.CurrentChar))
+            while (char.IsWhiteSpace(this.CurrentChar) && this.CurrentChar != seperator)
             {
                 this.NextChar();
             }
