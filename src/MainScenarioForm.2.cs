@@ -39,6 +39,7 @@ namespace SyneRix
                     var displayForm = (BaseDisplayForm)Activator.CreateInstance(displayFormType);
                     displayForm.SetValues(valueTypeMenus);
                     displayForm.ShowDialog();
+                    displayForm.Dispose();
                 });
                 // This instance is only made to read the button caption. Each click creates a
                 // fresh form, so a closed dialog is never shown again.
@@ -129,7 +130,11 @@ namespace SyneRix
                 var menuNumbers = optionControl.GetSpecificMenuNumbers().ToArray();
                 // An option with no listed menu numbers applies to every menu. One that lists
                 // numbers is skipped for all other menus.
-                if (menuNumbers.Any() && !menuNumbers.Contains(menuNumber)) continue;
+                if (menuNumbers.Any() && !menuNumbers.Contains(menuNumber))
+                {
+                    optionControl.Dispose();
+                    continue;
+                }
                 foreach (var valueTypeMenu in optionValueTypeMenus)
                 {
                     optionControl.Bind(valueTypeMenu);
@@ -272,6 +277,12 @@ namespace SyneRix
             if(lastPanel != null)
             {
                 flpMenus.Controls.Remove(lastPanel);
+                lastPanel.Dispose();
+                flpMenus.Tag = null;
+            }
+            foreach (Control control in scControls.Panel2.Controls.Cast<Control>().Concat(flpOptions.Controls.Cast<Control>()).ToList())
+            {
+                control.Dispose();
             }
             scControls.Panel2.Controls.Clear();
             flpOptions.Controls.Clear();
@@ -386,10 +397,10 @@ namespace SyneRix
 
                     allGroupControls.AddRange(groupControls);
                     groupOffset += collectionInfo.GroupCount;
-                    // The pointer skips all repeats of the collection: RepeatCount × GroupCount ×
-                    // members per group. For example, 3 repeats of 2 groups with 1 member each
+                    // The pointer skips all repeats of the collection: RepeatCount × the members
+                    // of all its groups. For example, 3 repeats of 2 groups with 1 member each
                     // advance it by 6 values.
-                    memberOffset += collectionInfo.RepeatCount * collectionInfo.GroupCount * groupInfos.Sum(group => group.MemberCount);
+                    memberOffset += collectionInfo.RepeatCount * groupInfos.Sum(group => group.MemberCount);
                 }
 
                 foreach (var menu in baseValueTypeMenus)

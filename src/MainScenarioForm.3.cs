@@ -111,6 +111,9 @@ namespace SyneRix {
 			}
 
 			var selectedNodes = new List<TreeNode>(treeView.SelectedNodes);
+			// Sorting by Index first keeps the neighbours in tree order for the reverse inserts,
+			// and lets the loop below walk back over a run of adjacent selected nodes.
+			selectedNodes.Sort((a, b) => a.Index - b.Index);
 			var nextNodes = selectedNodes
 				.Select(node => node.NextNode)
 				.Where(node => !(node is null) && !selectedNodes.Contains(node))
@@ -122,9 +125,6 @@ namespace SyneRix {
 			}
 
 			List<int> insertIndices = new List<int>();
-			// Sorting by Index lets the loop below walk back over a run of adjacent selected
-			// nodes.
-			selectedNodes.Sort((a, b) => a.Index - b.Index);
 			foreach (TreeNode node in nextNodes) {
 				TreeNode prevNode = node.PrevNode;
 				// A non-selected node below a run of selected siblings moves to the top of that
@@ -175,6 +175,7 @@ namespace SyneRix {
 			}
 
 			var selectedNodes = new List<TreeNode>(treeView.SelectedNodes);
+			selectedNodes.Sort((a, b) => a.Index - b.Index);
 			var prevNodes = selectedNodes
 				.Where(node => !(ScenarioTreeNode.IsScenarioMenuNode(node, out var itemInfo) && itemInfo.MenuNumber == 0)) // 시나리오 메뉴는 건드리지 않도록 합니다.
 				.Select(node => node.PrevNode)
@@ -186,7 +187,6 @@ namespace SyneRix {
 			}
 
 			List<int> insertIndices = new List<int>();
-			selectedNodes.Sort((a, b) => a.Index - b.Index);
 			foreach (TreeNode node in prevNodes) {
 				TreeNode nextNode = node.NextNode;
 				// A non-selected node above a run of selected siblings moves to just after that
@@ -362,23 +362,23 @@ namespace SyneRix {
 			);
 
 		private void CloseAllTab() {
-			// The path list is cleared up front, even for tabs the user keeps by answering Cancel,
-			// and all tab pages are then removed from the control.
-			openFilePaths.Clear();
-			foreach (TabPage tabPage in tabFile.TabPages) {
+			// A tab the user keeps by answering Cancel stays open with its path; every other tab is
+			// removed.
+			foreach (TabPage tabPage in tabFile.TabPages.Cast<TabPage>().ToList()) {
 				var fileInfo = (TabFileInfo) tabPage.Tag;
 				// SaveBeforeClosed returns true only when the user cancels, and that tab is not
 				// disposed.
 				if (!SaveBeforeClosed(fileInfo)) {
+					openFilePaths.Remove(fileInfo.FilePath);
 					if (SelectedFileInfo == fileInfo) {
 						CloseEditPanel();
 					}
 					fileInfo.TreeView.Dispose();
+					tabFile.TabPages.Remove(tabPage);
 					tabPage.ContextMenuStrip = null;
 					tabPage.Dispose();
 				}
 			}
-			tabFile.TabPages.Clear();
 			GC.Collect();
 			ValidateMenus();
 		}
@@ -494,6 +494,7 @@ namespace SyneRix {
 					info.TreeView.EndUpdate();
 				}
 			} catch (Exception e) {
+				info.TreeView.EndUpdate();
 				Util.ShowError("새로고침 실패", e);
 			}
 		}

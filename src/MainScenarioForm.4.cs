@@ -482,9 +482,19 @@ namespace SyneRix
                 var fileName = Path.GetFileName(info.FilePath);
                 // Backup overwrites any previous .bak next to the file and is taken before writing
                 // the new contents.
-                if (dirPath != null && info.FilePath != null)
+                // A file that was moved or deleted has nothing to back up; a backup that fails is
+                // reported and the file is left unsaved.
+                if (dirPath != null && File.Exists(info.FilePath))
                 {
-                    File.Copy(info.FilePath, Path.Combine(dirPath, $"{fileName}.bak"), true);
+                    try
+                    {
+                        File.Copy(info.FilePath, Path.Combine(dirPath, $"{fileName}.bak"), true);
+                    }
+                    catch (Exception ex)
+                    {
+                        Util.ShowError("백업", ex);
+                        return;
+                    }
                 }
             }
             SaveCurrentFile(info, info.FilePath);
@@ -513,7 +523,7 @@ namespace SyneRix
             if (parentNode.Info.Uid != target.Uid)
                 return;
 
-            if (parentNode.Nodes.Count == 0 || target.Nodes.Count == 0)
+            if (parentNode.Nodes.Count == 0 && target.Nodes.Count == 0)
                 return;
 
             var oldNodeUidByIndex = new List<string>();
@@ -594,7 +604,7 @@ namespace SyneRix
                         }
                     }
 
-                    if (treeNode.Nodes.Count > 0)
+                    if (treeNode.Nodes.Count > 0 || selectedNode.Nodes.Count > 0)
                     {
                         SetCurrentScenarioTreeViewByDiff(treeNode, selectedNode);
                     }
@@ -603,6 +613,12 @@ namespace SyneRix
                 {
                     treeNode = treeNode.NextNode as ScenarioTreeNode;
                 }
+            }
+
+            // Snapshot nodes past the last live child are appended in order.
+            for (; targetIndex < target.Nodes.Count; targetIndex++)
+            {
+                parentNode.Nodes.Add(target.Nodes[targetIndex].ToTreeNode());
             }
         }
 
@@ -629,7 +645,7 @@ namespace SyneRix
         {
             // Shift+Enter inserts a menu with a child, plain Enter a single menu, each only when
             // that menu item is enabled.
-            if (e.Shift && (e.KeyCode & Keys.Return) == Keys.Return && menuFastInsertChildMenu.Enabled)
+            if (e.Shift && e.KeyCode == Keys.Return && menuFastInsertChildMenu.Enabled)
             {
                 InsertNodeWithChildAboveSelectedNode();
                 var info = tabFile.SelectedTab?.Tag as TabFileInfo;
@@ -791,6 +807,7 @@ namespace SyneRix
         {
             var setting = new SettingForm();
             var result = setting.ShowDialog();
+            setting.Dispose();
 
             if (result == DialogResult.OK)
             {
@@ -804,6 +821,8 @@ namespace SyneRix
                         {
                             if (tab.Tag is TabFileInfo info)
                             {
+                                // Removed first, so a handler already in place is not added twice.
+                                info.TreeView.AfterSelect -= OnTreeViewAfterSelect;
                                 info.TreeView.AfterSelect += OnTreeViewAfterSelect;
                                 info.TreeView.NodeMouseDoubleClick -= OnTreeViewNodeDoubleClick;
                                 info.TreeView.KeyDown -= OnTreeViewNodeSelect;
@@ -816,7 +835,9 @@ namespace SyneRix
                             if (tab.Tag is TabFileInfo info)
                             {
                                 info.TreeView.AfterSelect -= OnTreeViewAfterSelect;
+                                info.TreeView.NodeMouseDoubleClick -= OnTreeViewNodeDoubleClick;
                                 info.TreeView.NodeMouseDoubleClick += OnTreeViewNodeDoubleClick;
+                                info.TreeView.KeyDown -= OnTreeViewNodeSelect;
                                 info.TreeView.KeyDown += OnTreeViewNodeSelect;
                             }
                         }

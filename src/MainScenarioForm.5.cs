@@ -204,8 +204,9 @@ namespace SyneRix
 
             SetEnableTabMenus(true, selectedFileInfo);
             // Command menus apply only when something is selected and the selection does not
-            // include the first root node; selecting that node disables all command menus.
-            if (selectedNodes.Count > 0 && !selectedNodes.Contains(selectedFileInfo.TreeView.Nodes[0]))
+            // include the first root node; selecting that node disables all command menus. After
+            // the selected nodes are deleted the tree may have no selected node left.
+            if (selectedNode != null && selectedNodes.Count > 0 && !selectedNodes.Contains(selectedFileInfo.TreeView.Nodes[0]))
             {
                 cbMenus.Enabled = true;
                 SetEnableScenarioMenus(true);
@@ -220,7 +221,7 @@ namespace SyneRix
                 // A node with children whose first item is not SEQ_Start, and whose previous
                 // sibling is a CON_Start menu, allows no inserts at all.
                 if (selectedNode.Nodes.Count > 0
-                    && ScenarioTreeNode.IsScenarioMenuNode(selectedNode, out var firstItem) && firstItem.MenuNumber != (int)MenuType.SEQ_Start
+                    && ScenarioTreeNode.IsScenarioMenuNode(selectedNode.FirstNode, out var firstItem) && firstItem.MenuNumber != (int)MenuType.SEQ_Start
                     && ScenarioTreeNode.IsScenarioMenuNode(selectedNode.PrevNode, out var beforeItem) && beforeItem.MenuNumber == (int)MenuType.CON_Start)
                 {
                     SetEnableInsertMenus(false);

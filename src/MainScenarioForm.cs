@@ -616,10 +616,9 @@ namespace SyneRix
                 // DenoteSelectedFile or ValidateMenus call follows here.
                 this.SelectedFileInfo.History.Capture(this.SelectedFileInfo.History.GetCurrentSnapshot());
 
-                // Each Insert at currentNode.Index places the node directly above the selected
-                // node, so firstChild is inserted first and target second; the result is target,
-                // then firstChild, then the selected node. Swapping these two calls reverses that
-                // order.
+                // firstChild goes in directly above the selected node, and target then goes in at
+                // the selected node's new index; the result is firstChild (menu 1), then target,
+                // then the selected node, as menu 1 stands right before a command with a block.
                 currentNode.Parent.Nodes.Insert(currentNode.Index, firstChild);
                 currentNode.Parent.Nodes.Insert(currentNode.Index, target);
                 return target;

@@ -28,8 +28,8 @@ namespace SyneRix
         /// <param name="serializedCurrentSnapshot"></param>
         public void Capture(string serializedCurrentSnapshot)
         {
-            // Capturing does not clear the redo list, so redo entries survive a new edit unless
-            // Clear is called, and Clear only empties the undo list.
+            // A new edit starts a new branch, so the redo entries of the abandoned one are dropped.
+            redoHistoryList.Clear();
             var undoHistoryNode = new LinkedListNode<string>(serializedCurrentSnapshot);
             if (undoHistoryList.Count >= capacity)
                 //超出容量，删除栈底的数据
@@ -53,6 +53,7 @@ namespace SyneRix
         public void Clear()
         {
             undoHistoryList.Clear();
+            redoHistoryList.Clear();
         }
 
         public void SetCapacity(uint newCapacity)

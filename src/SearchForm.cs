@@ -138,8 +138,9 @@ namespace SyneRix
             var treeView = this.searchingForm.SelectedFileInfo.TreeView;
 
             // The walk begins at the node next to the selection, so the selection itself never
-            // matches. A node that is not a ScenarioTreeNode ends the walk.
-            var nextNode = treeView.SelectedNode.GetNextNode() as ScenarioTreeNode;
+            // matches; with nothing selected it begins at the first node. A node that is not a
+            // ScenarioTreeNode ends the walk.
+            var nextNode = (treeView.SelectedNode == null ? treeView.Nodes[0] : treeView.SelectedNode.GetNextNode()) as ScenarioTreeNode;
             while (nextNode != null)
             {
                 if (this.IsMatch(nextNode, menuNumber))
@@ -172,8 +173,16 @@ namespace SyneRix
 
             var treeView = this.searchingForm.SelectedFileInfo.TreeView;
 
-            // Mirrors the forward search, walking the other way from the selection.
-            var prevNode = treeView.SelectedNode.GetPrevNode() as ScenarioTreeNode;
+            // Mirrors the forward search, walking the other way from the selection; with nothing
+            // selected it begins at the last node.
+            var prevNode = treeView.SelectedNode?.GetPrevNode() as ScenarioTreeNode;
+            if (treeView.SelectedNode == null)
+            {
+                for (prevNode = treeView.Nodes[treeView.Nodes.Count - 1] as ScenarioTreeNode; prevNode?.LastNode != null;)
+                {
+                    prevNode = prevNode.LastNode as ScenarioTreeNode;
+                }
+            }
             while (prevNode != null)
             {
                 if (this.IsMatch(prevNode, menuNumber))

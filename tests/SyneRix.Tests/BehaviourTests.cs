@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using SyneRix.Config;
 using SyneRix.Errors;
+using SyneRix.Scenario;
 using SyneRix.Scenario.Controls;
 using SyneRix.Scenario.DisplayForm;
 using SyneRix.Scenario.ValueTypeMenu;
@@ -79,6 +82,31 @@ namespace SyneRix.Tests
                     EditPanel.ApplyButton(editor).PerformClick();
                     Assert.Equal(new[] { 3, 5, 4, 6, 3, 5 }, node.Info.ItemInfo.Values.Select(value => Util.ToUInt16(value)));
                     Assert.Equal("0A : 부대 배치 3:하람 5 4:이슬 6 3:하람 5", node.Text);
+
+                    // A collection of two groups followed by another: the later one shows its own value.
+                    var settings = Private.StaticField<Dictionary<string, string>>(typeof(MenuConfigure), "SettingValues");
+                    var saved = new Dictionary<string, string>(settings);
+                    var valueTypes = typeof(ScenarioMenuUtil).GetField("_menuValueTypes", BindingFlags.NonPublic | BindingFlags.Static);
+                    var money = editor.Find(0x0B);
+                    editor.Select(money);
+                    try
+                    {
+                        settings["MenuValueTypes_0A"] = "2,54,54";
+                        settings["MenuValueTypeGroup_0A"] = "1;인물#1;레벨#1;끝";
+                        settings["MenuCollection_0A"] = "3;2;[Characters,$0] Lv{$1}#1;1;";
+                        valueTypes.SetValue(null, null);
+                        editor.Control<ToolStripComboBox>("cbMenus").Text = "0a";
+                        var added = (ScenarioTreeNode)editor.Call("InsertNodeAboveSelectedNode");
+                        added.Info.ItemInfo.SetValue(6, Util.GetBytes((ushort)9));
+                        editor.Select(added);
+                        Assert.Equal("9", Private.Field<TextBox>(EditPanel.Find<DefaultNumber>(editor).Last(), "tbValue").Text);
+                    }
+                    finally
+                    {
+                        settings.Clear();
+                        saved.ToList().ForEach(pair => settings.Add(pair.Key, pair.Value));
+                        valueTypes.SetValue(null, null);
+                    }
                 }
             });
         }

@@ -90,6 +90,11 @@ namespace SyneRix.Tests
                     var notScenario = Path.ChangeExtension(path, ".txt");
                     File.Copy(path, notScenario);
                     await Assert.ThrowsAsync<FileNotFoundException>(() => (Task)editor.Call("OpenScenarioFile", notScenario, new ScenarioTreeNode()));
+
+                    editor.Click("menuCloseAll");
+                    Assert.Equal(0, editor.Tabs.TabCount);
+                    await editor.Open(path);
+                    Assert.Equal(1, editor.Tabs.TabCount);
                 }
             });
         }
@@ -111,6 +116,13 @@ namespace SyneRix.Tests
                     Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(path + ".bak"));
                     Assert.False(tab.IsDirty);
                     Assert.Equal("sample.eex", tab.Self.Text);
+
+                    // With the original gone there is nothing to back up, and the file is written.
+                    File.Delete(path);
+                    editor.Call("DenoteFile", tab);
+                    editor.Click("menuSave");
+                    Assert.Equal(original, File.ReadAllBytes(path));
+                    Assert.False(tab.IsDirty);
                 }
             });
         }
@@ -134,6 +146,12 @@ namespace SyneRix.Tests
                     Assert.Equal("0B : 자금 2500", node.Text);
                     Assert.Equal("sample.eex *", tab.Self.Text);
                     Assert.True(EditPanel.Contains(editor.Bytes(), new byte[] { 0x0B, 0, 4, 0, 0xC4, 0x09, 0, 0 }));
+
+                    // Selecting another node releases the old panel and its apply button.
+                    var panel = editor.Control<FlowLayoutPanel>("flpMenus").Tag as Control;
+                    var apply = EditPanel.ApplyButton(editor);
+                    editor.Select(editor.Find(0x09));
+                    Assert.True(panel.IsDisposed && box.IsDisposed && apply.IsDisposed);
                 }
             });
         }
@@ -170,6 +188,18 @@ namespace SyneRix.Tests
                     Assert.Equal(0x03, parent.Info.ItemInfo.MenuNumber);
                     Assert.Equal("00 : 종료", parent.Nodes[0].Text);
                     Assert.Equal("01 : 자사건설정", parent.PrevNode.Text);
+
+                    // Shift with a letter that shares the Return bits inserts nothing.
+                    count = editor.Nodes().Count();
+                    editor.Select(music);
+                    editor.Call("cbMenus_KeyDown", combo, new KeyEventArgs(Keys.Shift | Keys.M));
+                    Assert.Equal(count, editor.Nodes().Count());
+
+                    // Nothing may go between menu 1 and a block, whatever the block's own menu.
+                    combo.SelectedItem = Program.Menus[0x02];
+                    editor.Call("cbMenus_KeyDown", combo, new KeyEventArgs(Keys.Shift | Keys.Return));
+                    editor.Select(music.PrevNode);
+                    Assert.False(editor.Control<ToolStripMenuItem>("menuInsertItem").Enabled);
 
                     editor.Select(music);
                     var clickAddButton = Private.Field<EventHandler<ClickMenuEventArgs>>(editor.Tree, "ClickAddButton");
@@ -225,13 +255,19 @@ namespace SyneRix.Tests
                     Assert.Equal("04|0B|05|06|07|08|0A|09|12|14|76|14|01|03|00", Texts());
                     Assert.Equal("09 : 배경음 Track 3", editor.Find(0x09).Text);
 
+                    // Selected out of order, two menus each move below their next neighbour.
+                    editor.Select(editor.Find(0x07));
+                    Private.Field<List<TreeNode>>(editor.Tree, "selectedNodes").Add(editor.Find(0x0B));
+                    editor.Click("menuMoveToDown");
+                    Assert.Equal("04|05|0B|06|08|07|0A|09|12|14|76|14|01|03|00", Texts());
+
                     var end = editor.Find(0x02).NextNode.LastNode;
                     editor.Select(end);
                     editor.Call("DeleteSelectedNodes");
                     editor.Call("MoveToUp");
                     editor.Select(editor.Tree.Nodes[0]);
                     editor.Call("DeleteSelectedNodes");
-                    Assert.Equal("04|0B|05|06|07|08|0A|09|12|14|76|14|01|03|00", Texts());
+                    Assert.Equal("04|05|0B|06|08|07|0A|09|12|14|76|14|01|03|00", Texts());
                     Assert.Single(editor.Tree.Nodes);
                 }
             });
@@ -266,6 +302,26 @@ namespace SyneRix.Tests
                     editor.Click("menuRedo");
                     Assert.Equal(after, Texts());
                     Assert.Equal(new byte[] { 7, 0, 0, 0 }, editor.Find(0x0B).Info.ItemInfo.Values[0]);
+
+                    // A new edit after an undo leaves nothing to redo.
+                    editor.Click("menuUndo");
+                    editor.Select(editor.Find(0x09));
+                    editor.Click("menuDel");
+                    Assert.False(editor.Control<ToolStripMenuItem>("menuRedo").Enabled);
+
+                    // Undo brings back the last scene, and both scenes deleted together.
+                    var scenes = editor.Tree.Nodes[0].Nodes;
+                    var withScenes = Texts();
+                    editor.Select(scenes[1]);
+                    editor.Click("menuDel");
+                    editor.Click("menuUndo");
+                    Assert.Equal(withScenes, Texts());
+                    editor.Select(scenes[0]);
+                    Private.Field<List<TreeNode>>(editor.Tree, "selectedNodes").Add(scenes[1]);
+                    editor.Click("menuDel");
+                    Assert.Equal(0, scenes.Count);
+                    editor.Click("menuUndo");
+                    Assert.Equal(withScenes, Texts());
                 }
             });
         }
@@ -340,6 +396,14 @@ namespace SyneRix.Tests
                     Assert.Same(editor.Find(0x14, 2), editor.Tree.SelectedNode);
                     Private.Field<Button>(search, "btnFindPrev").PerformClick();
                     Assert.Same(editor.Find(0x14, 1), editor.Tree.SelectedNode);
+
+                    // With nothing selected, the walks start at the first and the last node.
+                    editor.Tree.SelectedNode = null;
+                    next.PerformClick();
+                    Assert.Same(editor.Find(0x14), editor.Tree.SelectedNode);
+                    editor.Tree.SelectedNode = null;
+                    Private.Field<Button>(search, "btnFindPrev").PerformClick();
+                    Assert.Same(editor.Find(0x14, 3), editor.Tree.SelectedNode);
                     search.Hide();
                 }
             });

@@ -343,6 +343,9 @@ namespace SyneRix.Tests
                     Assert.False(history.RedoEmpty);
                     Assert.Equal(tree.Serialize(), history.Redo());
                     Assert.False(history.UndoEmpty);
+                    history.Undo();
+                    history.Clear();
+                    Assert.True(history.RedoEmpty);
                 }
             });
         }
