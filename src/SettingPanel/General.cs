@@ -57,9 +57,8 @@ namespace SyneRix.SettingPanel
             this.cbMenus.SelectedIndex = 0;
             try
             {
-                // Invalid JSON, or a number whose lookup throws, stops loading at that point.
-                // Menus already added stay in the list.
-                foreach (int num in JsonConvert.DeserializeObject<int[]>(Properties.Settings.Default.FastAddMenuNumbers))
+                // Invalid JSON stops loading; a number with no menu is skipped.
+                foreach (int num in JsonConvert.DeserializeObject<int[]>(Properties.Settings.Default.FastAddMenuNumbers).Where(Program.Menus.ContainsKey))
                 {
                     this.lbShortcutMenus.Items.Add(Program.Menus[num]);
                 }
@@ -84,7 +83,8 @@ namespace SyneRix.SettingPanel
             if (!(this.lbShortcutMenus.SelectedItem is ScenarioMenu menu))
                 return;
 
-            this.lbShortcutMenus.Items.Remove(menu);
+            // By position, so the selected copy of a menu added twice is the one removed.
+            this.lbShortcutMenus.Items.RemoveAt(this.lbShortcutMenus.SelectedIndex);
         }
 
         private void btnMoveUp_Click(object sender, EventArgs e)
@@ -96,9 +96,9 @@ namespace SyneRix.SettingPanel
             // The target index is taken before Remove. Removing at i and then inserting at i - 1
             // places the item one row higher.
             int index = this.lbShortcutMenus.SelectedIndex - 1;
-            this.lbShortcutMenus.Items.Remove(menu);
+            this.lbShortcutMenus.Items.RemoveAt(index + 1);
             this.lbShortcutMenus.Items.Insert(index, menu);
-            this.lbShortcutMenus.SelectedItem = menu;
+            this.lbShortcutMenus.SelectedIndex = index;
         }
 
         private void btnMoveDown_Click(object sender, EventArgs e)
@@ -110,9 +110,9 @@ namespace SyneRix.SettingPanel
             // Removing at i shifts later rows up, so inserting at i + 1 places the item after its
             // old neighbour. For example, moving B down in [A, B, C] gives [A, C, B].
             int index = this.lbShortcutMenus.SelectedIndex + 1;
-            this.lbShortcutMenus.Items.Remove(menu);
+            this.lbShortcutMenus.Items.RemoveAt(index - 1);
             this.lbShortcutMenus.Items.Insert(index, menu);
-            this.lbShortcutMenus.SelectedItem = menu;
+            this.lbShortcutMenus.SelectedIndex = index;
         }
 
         #region ISettingPanel Support

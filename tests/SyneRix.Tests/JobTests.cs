@@ -202,6 +202,10 @@ namespace SyneRix.Tests
                     Assert.False(editor.Control<ToolStripMenuItem>("menuInsertItem").Enabled);
 
                     editor.Select(music);
+                    // Quick-add buttons are drawn, and hit, beside menus only.
+                    editor.Tree.FastAddNumbers = new[] { 0x14 };
+                    Assert.NotEmpty((List<Rectangle>)Private.Call(editor.Tree, "GetButtonBounds", music));
+                    Assert.Empty((List<Rectangle>)Private.Call(editor.Tree, "GetButtonBounds", editor.Find(0x02).Parent));
                     var clickAddButton = Private.Field<EventHandler<ClickMenuEventArgs>>(editor.Tree, "ClickAddButton");
                     clickAddButton(editor.Tree, new ClickMenuEventArgs(0x14));
                     Assert.Equal("14 : 대사 없음:", music.PrevNode.Text);
@@ -260,6 +264,19 @@ namespace SyneRix.Tests
                     Private.Field<List<TreeNode>>(editor.Tree, "selectedNodes").Add(editor.Find(0x0B));
                     editor.Click("menuMoveToDown");
                     Assert.Equal("04|05|0B|06|08|07|0A|09|12|14|76|14|01|03|00", Texts());
+
+                    // Escape before a click set an anchor, and F12, leave the selection as it is;
+                    // Escape after a click goes back to the clicked node.
+                    var tree = editor.Tree;
+                    void Key(Keys key) => Private.Call(tree, "OnTreeViewKeyDownEventHandler", tree, new KeyEventArgs(key));
+                    Key(Keys.Escape);
+                    Assert.Equal(2, tree.SelectedNodes.Count);
+                    Private.Call(tree, "SelectByNormalClick", editor.Find(0x07));
+                    Private.Field<List<TreeNode>>(tree, "selectedNodes").Add(editor.Find(0x0B));
+                    Key(Keys.F12);
+                    Assert.Equal(2, tree.SelectedNodes.Count);
+                    Key(Keys.Escape);
+                    Assert.Equal(new TreeNode[] { editor.Find(0x07) }, tree.SelectedNodes);
 
                     var end = editor.Find(0x02).NextNode.LastNode;
                     editor.Select(end);

@@ -207,8 +207,11 @@ namespace SyneRix.Tests
                     Assert.Equal("제목", dropDown.Title);
                     var combo = Private.Field<ComboBox>(dropDown, "cbValues");
                     Assert.Equal(new[] { "T0", "T1", "T2", "다섯" }, combo.Items.Cast<object>().Select(item => item.ToString()));
+                    object changed = null;
+                    dropDown.ValueWillChange += (sender, e) => changed = e.Value;
                     dropDown.SetValue(7);
                     Assert.Equal(5, dropDown.GetValue());
+                    Assert.Equal(5, changed);
                     dropDown.SetValue(99);
                     Assert.Equal(0, dropDown.GetValue());
                 }
@@ -225,7 +228,7 @@ namespace SyneRix.Tests
                     status.SetValue(0x92);
                     Assert.Equal(0x92, status.GetValue());
                     status.SetValue(0xFFFF);
-                    Assert.Equal(0x92, status.GetValue());
+                    Assert.Equal(0xFFFF, status.GetValue());
                     status.SetValue(0x80);
                     Assert.Equal(0xFFFF, status.GetValue());
                 }

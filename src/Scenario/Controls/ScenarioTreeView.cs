@@ -270,8 +270,8 @@ namespace SyneRix.Scenario.Controls
         #region                 패스트 버튼 경계 GetButtonBounds()
 
         /// <summary>
-        /// Rectangles matching the quick-add buttons drawn in OnDrawNode; root nodes or a null node
-        /// get none.
+        /// Rectangles matching the quick-add buttons drawn in OnDrawNode; root nodes, nodes other
+        /// than menus or a null node get none.
         /// </summary>
         private List<Rectangle> GetButtonBounds(TreeNode node)
         {
@@ -282,7 +282,7 @@ namespace SyneRix.Scenario.Controls
             }
 
             var scenarioTreeNode = node as ScenarioTreeNode;
-            if (scenarioTreeNode != null)
+            if (scenarioTreeNode != null && scenarioTreeNode.Info.Type == ScenarioTreeNodeType.Menu)
             {
                 var info = scenarioTreeNode.Info;
                 for (var i = 0; i < FastAddNumbers.Count; i++)
@@ -315,8 +315,7 @@ namespace SyneRix.Scenario.Controls
         #region                 조합키 체크 IsPressedModifierKeys()
 
         /// <summary>
-        /// Only the last held modifier decides the result, since each check overwrites
-        /// isExactlyPressed; with no modifier held it is true.
+        /// True when every held modifier is part of inputKey; with no modifier held it is true.
         /// </summary>
         private bool IsPressedModifierKeys(ModifierKeyDown modifierKeyDown, Keys inputKey,
                                            out Keys pressedModifierKeys)
@@ -325,19 +324,19 @@ namespace SyneRix.Scenario.Controls
             pressedModifierKeys = Keys.None;
             if (modifierKeyDown.Control)
             {
-                isExactlyPressed = (inputKey & Keys.Control) != 0;
+                isExactlyPressed &= (inputKey & Keys.Control) != 0;
                 pressedModifierKeys |= Keys.Control;
             }
 
             if (modifierKeyDown.Alt)
             {
-                isExactlyPressed = (inputKey & Keys.Alt) != 0;
+                isExactlyPressed &= (inputKey & Keys.Alt) != 0;
                 pressedModifierKeys |= Keys.Alt;
             }
 
             if (modifierKeyDown.Shift)
             {
-                isExactlyPressed = (inputKey & Keys.Shift) != 0;
+                isExactlyPressed &= (inputKey & Keys.Shift) != 0;
                 pressedModifierKeys |= Keys.Shift;
             }
 
@@ -369,9 +368,12 @@ namespace SyneRix.Scenario.Controls
                     // 35-pixel width and 45-pixel pitch.
                     var rect = new Rectangle(e.Bounds.X + e.Bounds.Width + x, e.Bounds.Y, 35, e.Bounds.Height - 1);
                     e.Graphics.FillRectangle(Brushes.MediumAquamarine, rect);
-                    TextRenderer.DrawText(e.Graphics, $"{value:X2}번", new Font(Font.Name, Font.Size - 2),
-                                          rect, Color.Black,
-                                          TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
+                    using (var buttonFont = new Font(Font.Name, Font.Size - 2))
+                    {
+                        TextRenderer.DrawText(e.Graphics, $"{value:X2}번", buttonFont,
+                                              rect, Color.Black,
+                                              TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
+                    }
                     x += 45;
                 }
             }
@@ -381,7 +383,8 @@ namespace SyneRix.Scenario.Controls
             var width = TextRenderer.MeasureText(e.Node.Text, Font).Width;
             bounds.Width = width;
             // A node without its own back color has ToArgb 0 and uses the control's color.
-            Brush brush = new SolidBrush(e.Node.BackColor.ToArgb() == 0 ? BackColor : e.Node.BackColor);
+            var backBrush = new SolidBrush(e.Node.BackColor.ToArgb() == 0 ? BackColor : e.Node.BackColor);
+            Brush brush = backBrush;
             var color = e.Node.ForeColor;
             if (selectedNodes.Contains(e.Node))
             {
@@ -396,6 +399,7 @@ namespace SyneRix.Scenario.Controls
             }
 
             e.Graphics.FillRectangle(brush, bounds);
+            backBrush.Dispose();
 
             TextRenderer.DrawText(e.Graphics, e.Node.Text, Font, bounds, color, TextFormatFlags.Default);
         }
@@ -476,9 +480,10 @@ namespace SyneRix.Scenario.Controls
                     SelectedNode = node;
                 }
             }
-            else if ((e.KeyCode & Keys.Escape) == Keys.Escape)
+            else if (e.KeyCode == Keys.Escape && lastSelectedNode != null)
             {
-                // Escape returns the selection to the last anchor node only.
+                // Escape returns the selection to the last anchor node only; before any anchor is
+                // set it does nothing.
                 SelectedNode = lastSelectedNode;
                 selectedNodes.Clear();
                 selectedNodes.Add(lastSelectedNode);
@@ -579,10 +584,11 @@ namespace SyneRix.Scenario.Controls
         {
             if ((ModifierKeys & Keys.Control) != 0)
             {
-                // Ctrl+wheel changes the font size by one point per notch direction.
+                // Ctrl+wheel changes the font size by one point per notch direction, down to three
+                // points, since the quick-add buttons are drawn two points smaller.
                 Font = e.Delta > 0
                            ? new Font(Font.FontFamily, Font.Size + 1)
-                           : new Font(Font.FontFamily, Font.Size - 1);
+                           : new Font(Font.FontFamily, Math.Max(Font.Size - 1, 3));
             }
         }
 

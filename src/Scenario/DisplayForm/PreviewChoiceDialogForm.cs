@@ -51,7 +51,7 @@ namespace SyneRix.Scenario.DisplayForm {
                 FaceResourcesFile faceRes = new FaceResourcesFile(Path.Combine(resPath, GameConfigure.GetValue(GameConfigureKey.FaceFileName)));
                 pbFace.Image = faceRes.GetImage(Program.GameData.Characters[sid].FaceIndex);
 
-                Regex regex = new Regex(@"([\w\W]+)\d*");
+                Regex regex = new Regex(@"([\w\W]+?)\d*$");
                 var match = regex.Match(Program.GameData.Characters[sid].Name);
 
                 try {
@@ -110,11 +110,17 @@ namespace SyneRix.Scenario.DisplayForm {
 
             using (Graphics g = Graphics.FromImage(tmpBitmap)) {
                 //현재 선택된 줄 파랗게 표시
-                g.FillRectangle(Brushes.Blue, new Rectangle(StartX, lineNumber * LineHeight, 305, LineHeight));
+                g.FillRectangle(Brushes.Blue, new Rectangle(StartX, StartY + lineNumber * LineHeight, 305, LineHeight));
                 // The text is redrawn after the fill, so it sits on top of the blue bar.
                 FontHelper.DrawLines(tmpBitmap, new Point(StartX, StartY), content, 1, LineHeight, Color.Black, true);
 
+                // The previous highlight copy is released; the base bitmap is kept.
+                var previous = pbLetters.Image;
                 pbLetters.Image = tmpBitmap;
+                if (previous != bitmap)
+                {
+                    previous?.Dispose();
+                }
             }
         }
     }

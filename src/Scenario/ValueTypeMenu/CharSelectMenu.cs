@@ -165,18 +165,19 @@ namespace SyneRix.Scenario.ValueTypeMenu
             await Task.Run(() =>
             {
                 // Excluded characters are dropped, except the one being initialised, so the
-                // current value can still be found and shown.
-                characterItems = GetCharacterItems(exceptCharacterList, characterCount, initSelectedValue);
+                // current value can still be found and shown. The list is filled here and only
+                // then handed to the UI thread, which reads characterItems without a lock.
+                var items = GetCharacterItems(exceptCharacterList, characterCount, initSelectedValue);
 
-                lock (characterItems)
+                lock (items)
                 {
                     //추가 항목
                     if (option != null && option.NeedAdditionalItems)
                     {
-                        characterItems[characterCount] = new CharacterItem("모든인물", characterCount);
-                        characterItems[characterCount + 1] = new CharacterItem("아군or우군", characterCount + 1);
-                        characterItems[characterCount + 2] = new CharacterItem("적군", characterCount + 2);
-                        characterItems[characterCount + 3] = new CharacterItem("아군직면인물", characterCount + 3);
+                        items[characterCount] = new CharacterItem("모든인물", characterCount);
+                        items[characterCount + 1] = new CharacterItem("아군or우군", characterCount + 1);
+                        items[characterCount + 2] = new CharacterItem("적군", characterCount + 2);
+                        items[characterCount + 3] = new CharacterItem("아군직면인물", characterCount + 3);
                     }
 
                     if (includeVariable)
@@ -185,12 +186,14 @@ namespace SyneRix.Scenario.ValueTypeMenu
                         {
                             // Variables count down from 65534: Var0 is 65534, Var1 is 65533 and so
                             // on.
-                            characterItems[65534 - i] = new CharacterItem($"Var{i}", 65534 - i);
+                            items[65534 - i] = new CharacterItem($"Var{i}", 65534 - i);
                         }
                     }
 
-                    characterItems[65535] = new CharacterItem(Resources.Display_Item_None, 65535);
+                    items[65535] = new CharacterItem(Resources.Display_Item_None, 65535);
                 }
+
+                characterItems = items;
             });
 
             // While loading, this fills only the name and number boxes, because the combo box is

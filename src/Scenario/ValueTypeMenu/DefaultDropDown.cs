@@ -130,8 +130,9 @@ namespace SyneRix.Scenario.ValueTypeMenu
 
         private void cbValues_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Reports the selected index, not the item's Output.
-            OnValueWillChange(new ValueChangeEventArgs(cbValues.SelectedIndex));
+            // Reports the selected item's Output, the value GetValue returns; -1 with nothing
+            // selected.
+            OnValueWillChange(new ValueChangeEventArgs((cbValues.SelectedItem as DropdownItemValue)?.Output ?? -1));
         }
 
         private void DefaultDropDown_Load(object sender, EventArgs e)

@@ -67,15 +67,16 @@ namespace SyneRix.Scenario.ValueTypeMenu
         {
             // A non-int value throws InvalidCastException here.
             int flagsValue = (int)value;
-            // 0xFFFF leaves every checkbox as it was, so the previous state stays visible.
-            if(flagsValue != 0xFFFF)
+            // 0xFFFF means no ailment, so every checkbox is cleared.
+            if(flagsValue == 0xFFFF)
             {
-                ckRelease.Checked = (flagsValue & 128) != 0;
-                ckParalysis.Checked = (flagsValue & 2) != 0;
-                ckNoMagic.Checked = (flagsValue & 4) != 0;
-                ckConfusion.Checked = (flagsValue & 8) != 0;
-                ckPoisoning.Checked = (flagsValue & 16) != 0;
+                flagsValue = 0;
             }
+            ckRelease.Checked = (flagsValue & 128) != 0;
+            ckParalysis.Checked = (flagsValue & 2) != 0;
+            ckNoMagic.Checked = (flagsValue & 4) != 0;
+            ckConfusion.Checked = (flagsValue & 8) != 0;
+            ckPoisoning.Checked = (flagsValue & 16) != 0;
         }
     }
 }
