@@ -1,8 +1,0 @@
-using System.Windows.Forms;
-
-namespace SyneRix
-{
-    public partial class MainScenarioForm : Form
-    {
-    }
-}
