@@ -192,7 +192,7 @@ namespace SyneRix {
         public static int ToInt32(string str) {
             // Text that cannot be parsed and real zero both yield 0, so callers cannot tell them
             // apart.
-            return int.TryParse(str, out int num) ? num : 0;
+            return int.TryParse(str, out int value) ? value : 0;
         }
 
         /// <summary>

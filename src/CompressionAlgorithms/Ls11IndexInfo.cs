@@ -18,12 +18,12 @@ namespace SyneRix.CompressionAlgorithms {
 
         public bool IsCompression {
             get {
-                bool flag = false;
+                bool isCompression = false;
                 // Stops at the first compressed entry; an empty collection is not compressed.
-                foreach (var index in this.TakeWhile((index) => !flag)) {
-                    flag = index.IsCompression;
+                foreach (var index in this.TakeWhile((index) => !isCompression)) {
+                    isCompression = index.IsCompression;
                 }
-                return flag;
+                return isCompression;
             }
         }
     }

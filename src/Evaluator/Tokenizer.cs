@@ -22,9 +22,9 @@ namespace SyneRix.Evaluator
 
 		protected void NextChar()
 		{
-			int num = reader.Read();
+			int character = reader.Read();
 			// End of input becomes '\0', so a NUL character in the text looks the same as the end.
-			CurrentChar = (char)((num >= 0) ? ((ushort)num) : 0);
+			CurrentChar = character >= 0 ? (char)character : '\0';
 		}
 
 		public abstract void NextToken();

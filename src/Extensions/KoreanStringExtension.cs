@@ -27,7 +27,7 @@ namespace SyneRix.Extensions
 
 		private const char HangulSyllableStart = '\uac00';
 
-		private const char HangulSyllableEnd = '\ud79f';
+		private const char HangulSyllableEnd = '\ud7a3';
 
 		private const char HangulJamoStart = '\u1100';
 
@@ -428,10 +428,8 @@ namespace SyneRix.Extensions
 			{
 				if (source[i].IsInHangulSyllableRange())
 				{
-					// 44032 is U+AC00, the first syllable, and 4352 is U+1100, the first
-					// conjoining initial. For '한' (54620): 10588/588 = 18, giving U+1112, which
-					// maps to ㅎ.
-					char chosungLetter = (char)((source[i] - 44032) / 588 + 4352);
+					// For '한' (54620): 10588/588 = 18, giving U+1112, which maps to ㅎ.
+					char chosungLetter = (char)((source[i] - HangulSyllableStart) / ChosungInterval + HangulJamoStart);
 					stringBuilder.Append(chosungLetter.GetChosungLetter());
 				}
 				else
@@ -539,17 +537,17 @@ namespace SyneRix.Extensions
 				return source.ToString();
 			}
 			StringBuilder stringBuilder = new StringBuilder();
-			char chosungLetter = (char)((source - 44032) / 588 + 4352);
+			char chosungLetter = (char)((source - HangulSyllableStart) / ChosungInterval + HangulJamoStart);
 			// For '한', 10588%588 = 4 and 4/28 = 0, so the result is U+1161 (ㅏ). The final is 4%28
 			// = 4, and 4519+4 gives U+11AB (ㄴ).
-			ushort joongsungLetter = (ushort)((source - 44032) % 588 / 28 + 4449);
-			char value = chosungLetter.GetChosungLetter();
-			char value2 = ((char)joongsungLetter).GetJoongsungLetter();
-			stringBuilder.Append(value).Append(value2);
+			char joongsungLetter = (char)((source - HangulSyllableStart) % ChosungInterval / JoongsungInterval + HangulJamoMoumStart);
+			char chosung = chosungLetter.GetChosungLetter();
+			char joongsung = joongsungLetter.GetJoongsungLetter();
+			stringBuilder.Append(chosung).Append(joongsung);
 			if (source.IsCharacterLevel3())
 			{
-				char value3 = ((char)((source - 44032) % 588 % 28 + 4519)).GetJongsungLetter();
-				stringBuilder.Append(value3);
+				char jongsung = ((char)((source - HangulSyllableStart) % ChosungInterval % JoongsungInterval + 4519)).GetJongsungLetter();
+				stringBuilder.Append(jongsung);
 			}
 			return stringBuilder.ToString();
 		}
@@ -557,9 +555,9 @@ namespace SyneRix.Extensions
 		public static string SeparateKorean(this string source)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			foreach (char source2 in source)
+			foreach (char character in source)
 			{
-				stringBuilder.Append(source2.SeparateKorean());
+				stringBuilder.Append(character.SeparateKorean());
 			}
 			return stringBuilder.ToString();
 		}
@@ -578,9 +576,9 @@ namespace SyneRix.Extensions
 		/// </summary>
 		private static bool IsInJamoRange(this char source)
 		{
-			if (!IsInRange('\u1100', source, '\u11ff'))
+			if (!IsInRange(HangulJamoStart, source, HangulJamoEnd))
 			{
-				return IsInRange('\u3130', source, '\u318f');
+				return IsInRange(HangulLetterStart, source, HangulLetterEnd);
 			}
 			return true;
 		}
@@ -639,7 +637,7 @@ namespace SyneRix.Extensions
 
 		private static bool IsInHangulSyllableRange(this char source)
 		{
-			return IsInRange('\uac00', source, '\ud7a3');
+			return IsInRange(HangulSyllableStart, source, HangulSyllableEnd);
 		}
 
 		private static bool IsCharacterLevel1(this char source)
@@ -647,7 +645,7 @@ namespace SyneRix.Extensions
 			if (source.IsInJamoRange())
 			{
 				source = source.GetChosung();
-				return IsInRange('\u1100', source, '\u1112');
+				return IsInRange(HangulJamoStart, source, '\u1112');
 			}
 			return false;
 		}
@@ -655,7 +653,7 @@ namespace SyneRix.Extensions
 		private static bool IsCharacterLevel2(this char source)
 		{
 			// A syllable whose offset from U+AC00 is a multiple of 28 has no final consonant.
-			return source.IsInHangulSyllableRange() && (source - 44032) % 28 == 0;
+			return source.IsInHangulSyllableRange() && (source - HangulSyllableStart) % JoongsungInterval == 0;
 		}
 
 		private static bool IsCharacterLevel3(this char source)
@@ -700,7 +698,7 @@ namespace SyneRix.Extensions
 			}
 			if (source.IsInHangulSyllableRange())
 			{
-				return (char)((source - 44032) / 588 + 4352);
+				return (char)((source - HangulSyllableStart) / ChosungInterval + HangulJamoStart);
 			}
 			return source;
 		}
@@ -708,7 +706,7 @@ namespace SyneRix.Extensions
 		private static char NormalizeLevel2(this char source)
 		{
 			// Strips the final consonant, for example '한' minus 4 gives '하'.
-			return (char)(source - (source - 44032) % 28);
+			return (char)(source - (source - HangulSyllableStart) % JoongsungInterval);
 		}
 
 		private static bool MatchLevel1Jamo(this char source, char keyword)
@@ -763,34 +761,33 @@ namespace SyneRix.Extensions
 				{
 					return 0;
 				}
-				int num = source.Length - keyword.Length;
+				int lastStart = source.Length - keyword.Length;
 				char c = keyword[0];
-				for (int i = 0; i <= num; i++)
+				for (int i = 0; i <= lastStart; i++)
 				{
 					if (!source[i].EqualKorean(c))
 					{
 						// Skips ahead to the next position whose character matches keyword[0].
 						do
 						{
-							int num2 = i + 1;
-							i = num2;
+							i++;
 						}
-						while (i <= num && !source[i].EqualKorean(c));
+						while (i <= lastStart && !source[i].EqualKorean(c));
 					}
-					if (i > num)
+					if (i > lastStart)
 					{
 						continue;
 					}
-					int num3 = i + 1;
-					// A full match leaves num3 exactly keyword.Length past i.
-					int num4 = num3 + keyword.Length - 1;
-					int num5 = 1;
-					while (num3 < num4 && source[num3].EqualKorean(keyword[num5]))
+					int sourceIndex = i + 1;
+					// A full match leaves sourceIndex exactly keyword.Length past i.
+					int sourceEnd = sourceIndex + keyword.Length - 1;
+					int keywordIndex = 1;
+					while (sourceIndex < sourceEnd && source[sourceIndex].EqualKorean(keyword[keywordIndex]))
 					{
-						num3++;
-						num5++;
+						sourceIndex++;
+						keywordIndex++;
 					}
-					if (num3 == num4)
+					if (sourceIndex == sourceEnd)
 					{
 						return i;
 					}

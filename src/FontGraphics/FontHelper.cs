@@ -21,23 +21,22 @@ namespace SyneRix.FontGraphics
 		/// </summary>
 		public static int DrawLetter(ref byte[] rgbValues, string letter, int width, int x, int y, Color color)
 		{
-			int num = 0;
+			int advance = 0;
 			try
 			{
-				int num2 = Util.GetAsciiCode(letter);
+				int code = Util.GetAsciiCode(letter);
 				// Codes in these two ranges come from the full-width font file; everything else
 				// comes from the half-width file.
-				if (num2 >= 41377 && num2 <= 44286 || num2 >= 45217 && num2 <= 51454)
+				if (code >= 41377 && code <= 44286 || code >= 45217 && code <= 51454)
 				{
 					BinaryFileData binaryFileData = new BinaryFileData(Path.Combine(Settings.Default.CurrentFolderPath, GameConfigure.GetValue(GameConfigureKey.AllFontFileName)));
 					// Each glyph record is 30 bytes, and the 28 pixel bytes start 2 bytes in. For
 					// example, code 45217 gives column 0 and row 176-164=12, so the offset is
 					// (12*94+0)*30+2 = 33842.
-					int num3 = (num2 & 0xFF) - 161;
-					int num4 = num2 / 256;
-					num4 = ((num4 >= 176) ? (num4 - 164) : (num4 - 161));
-					num4 = (num4 * 94 + num3) * 30 + 2;
-					IReadOnlyList<byte> bytes = binaryFileData.GetBytes(num4, 28);
+					int column = (code & 0xFF) - 161;
+					int row = code / 256;
+					row = (row >= 176) ? (row - 164) : (row - 161);
+					IReadOnlyList<byte> bytes = binaryFileData.GetBytes((row * 94 + column) * 30 + 2, 28);
 					binaryFileData.Dispose();
 					// The 28 bytes form 14 rows of 16 pixels. Even bytes are the left half and odd
 					// bytes the right half, so x steps +8 and then -8 while the row is i/2.
@@ -60,42 +59,41 @@ namespace SyneRix.FontGraphics
 							x += 8;
 						}
 					}
-					num = 16;
+					advance = 16;
 				}
 				else
 				{
-					BinaryFileData binaryFileData2 = new BinaryFileData(Path.Combine(Settings.Default.CurrentFolderPath, GameConfigure.GetValue(GameConfigureKey.AnkFontFileName)));
+					BinaryFileData binaryFileData = new BinaryFileData(Path.Combine(Settings.Default.CurrentFolderPath, GameConfigure.GetValue(GameConfigureKey.AnkFontFileName)));
 					// Codes outside 32..127 fall back to glyph 0, the same glyph as code 32. Each
 					// glyph is 16 rows of 8 pixels.
-					if (num2 < 32 || num2 > 127)
+					if (code < 32 || code > 127)
 					{
-						num2 = 0;
+						code = 0;
 					}
 					else
 					{
-						num2 -= 32;
+						code -= 32;
 					}
-					int num5 = num2 * 16;
-					IReadOnlyList<byte> bytes2 = binaryFileData2.GetBytes(num5, 16);
-					binaryFileData2.Dispose();
+					IReadOnlyList<byte> bytes = binaryFileData.GetBytes(code * 16, 16);
+					binaryFileData.Dispose();
 					for (int k = 0; k < 16; k++)
 					{
-						string text2 = Convert.ToString(bytes2[k], 2).PadLeft(8, '0');
+						string text = Convert.ToString(bytes[k], 2).PadLeft(8, '0');
 						for (int l = 0; l < 8; l++)
 						{
-							if (text2[l] == '1')
+							if (text[l] == '1')
 							{
 								SetPixel(ref rgbValues, width, x + l, y + k, color);
 							}
 						}
 					}
-					num = 8;
+					advance = 8;
 				}
 			}
 			catch (Exception)
 			{
 			}
-			return num;
+			return advance;
 		}
 
 		/// <summary>
@@ -104,10 +102,10 @@ namespace SyneRix.FontGraphics
 		/// </summary>
 		private static void SetPixel(ref byte[] bytes, int width, int x, int y, Color pixelColor)
 		{
-			int num = y * width * 4 + x * 4;
-			bytes[num + 2] = pixelColor.R;
-			bytes[num + 1] = pixelColor.G;
-			bytes[num] = pixelColor.B;
+			int index = y * width * 4 + x * 4;
+			bytes[index + 2] = pixelColor.R;
+			bytes[index + 1] = pixelColor.G;
+			bytes[index] = pixelColor.B;
 		}
 
 		private static bool IsHexCharacter(char ch)
@@ -134,18 +132,18 @@ namespace SyneRix.FontGraphics
 			IntPtr scan0 = bitmapData.Scan0;
 			// The pixels are copied out, edited in the array and copied back, so the bitmap stays
 			// locked until the end.
-			int num = Math.Abs(bitmapData.Stride) * img.Height;
-			byte[] array = new byte[num];
-			Marshal.Copy(scan0, array, 0, num);
-			int width = startPoint.X;
-			int num2 = startLineNumber;
+			int length = Math.Abs(bitmapData.Stride) * img.Height;
+			byte[] rgbValues = new byte[length];
+			Marshal.Copy(scan0, rgbValues, 0, length);
+			int x = startPoint.X;
+			int lineNumber = startLineNumber;
 			Color? color = null;
 			for (int i = 0; i < content.Length; i++)
 			{
 				if (content[i] == '\n')
 				{
-					width = startPoint.X;
-					num2++;
+					x = startPoint.X;
+					lineNumber++;
 				}
 				else if (content[i] == '[' && i + 3 < content.Length && content[i + 1] == 'C' && IsHexCharacter(content[i + 2]) && IsHexCharacter(content[i + 3]))
 				{
@@ -156,8 +154,8 @@ namespace SyneRix.FontGraphics
 						// caller's default.
 						defaultColor = color.Value;
 					}
-					int num3 = Convert.ToInt32($"{content[i + 2]}{content[i + 3]}", 16);
-					GameColor gameColor = MenuConfigure.GetColorPalette()[num3];
+					int colorIndex = Convert.ToInt32($"{content[i + 2]}{content[i + 3]}", 16);
+					GameColor gameColor = MenuConfigure.GetColorPalette()[colorIndex];
 					color = Color.FromArgb(gameColor.R, gameColor.G, gameColor.B);
 					i += 3;
 				}
@@ -168,10 +166,10 @@ namespace SyneRix.FontGraphics
 						color = null;
 						continue;
 					}
-					width += DrawLetter(ref array, content[i].ToString(), img.Width, width, num2 * lineHeight + startPoint.Y, color ?? defaultColor);
+					x += DrawLetter(ref rgbValues, content[i].ToString(), img.Width, x, lineNumber * lineHeight + startPoint.Y, color ?? defaultColor);
 				}
 			}
-			Marshal.Copy(array, 0, scan0, num);
+			Marshal.Copy(rgbValues, 0, scan0, length);
 			img.UnlockBits(bitmapData);
 		}
 	}

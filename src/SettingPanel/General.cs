@@ -58,9 +58,9 @@ namespace SyneRix.SettingPanel
             try
             {
                 // Invalid JSON stops loading; a number with no menu is skipped.
-                foreach (int num in JsonConvert.DeserializeObject<int[]>(Properties.Settings.Default.FastAddMenuNumbers).Where(Program.Menus.ContainsKey))
+                foreach (int menuNumber in JsonConvert.DeserializeObject<int[]>(Properties.Settings.Default.FastAddMenuNumbers).Where(Program.Menus.ContainsKey))
                 {
-                    this.lbShortcutMenus.Items.Add(Program.Menus[num]);
+                    this.lbShortcutMenus.Items.Add(Program.Menus[menuNumber]);
                 }
             }
             catch (Exception)
