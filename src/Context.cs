@@ -53,14 +53,14 @@ namespace SyneRix
             {
                 try
                 {
-                    int VarCount = GameConfigure.GetIntValue(GameConfigureKey.VarCount);
+                    int varCount = GameConfigure.GetIntValue(GameConfigureKey.VarCount);
                     // ushort.MaxValue marks "no character"; the VarCount indices just below it map
                     // to variables, e.g. 65534 gives Var0 and 65533 gives Var1.
                     if (index == ushort.MaxValue)
                     {
                         return Resources.Display_Item_None;
                     }
-                    else if (Settings.Default.AddVariableToCharList && index >= ushort.MaxValue - VarCount)
+                    else if (Settings.Default.AddVariableToCharList && index >= ushort.MaxValue - varCount)
                     {
                         return $"Var{ushort.MaxValue - 1 - index}";
                     }

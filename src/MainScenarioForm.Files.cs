@@ -90,26 +90,25 @@ namespace SyneRix
             // Only entries whose menu number is a goto are patched; each pair is (absolute
             // position of the goto, index of the menu whose position it should jump to, which the
             // goto stores as its value at position + 4).
-            foreach (var (relativePosition, targetMenuNumber) in
+            foreach (var (gotoPosition, targetIndex) in
                 gotoMenusOffset.Where(kv => TargetScenarioTreeNode.IsGotoMenu(kv.Value.MenuNumber))
                     .Select(kv => (kv.Value.Position, Util.ToInt32(fileBytes, kv.Value.Position + 4, true))))
             {
-                var currentOffsetValue =(int)targetMenuNumber;
                 try
                 {
                     // A missing key means the goto names an index that did not survive into this
                     // tree, so the lookup throws and is reported with the target id.
-                    var targetOffset = gotoMenusOffset[currentOffsetValue].Position;
+                    var targetOffset = gotoMenusOffset[targetIndex].Position;
                     // The stored jump is relative to the end of the 8-byte goto record (2-byte
                     // menu number plus first type/value pair); for a goto at 100 aimed at 300 the
                     // value written is 300 - 108 = 192, placed at goto position + 4.
-                    var adjustedValue = targetOffset - (relativePosition + 8);
-                    Util.ChangeByteValue(fileBytes, Util.GetBytes(adjustedValue, true), relativePosition + 4);
+                    var adjustedValue = targetOffset - (gotoPosition + 8);
+                    Util.ChangeByteValue(fileBytes, Util.GetBytes(adjustedValue, true), gotoPosition + 4);
                 }
                 catch (Exception ex)
                 {
                     throw new ProgramException("Goto 메뉴의 값이 ID값을 벗어납니다.", ex,
-                        new ProgramExceptionArg("targetId", currentOffsetValue));
+                        new ProgramExceptionArg("targetId", targetIndex));
                 }
             }
 
@@ -154,7 +153,7 @@ namespace SyneRix
                 if (!ScenarioTreeNode.IsScenarioOtherNode(menuNode.Parent)
                     && (!ScenarioTreeNode.IsScenarioMenuNode(menuNode.Parent, out var parentMenu)
                         || !ScenarioTreeNode.IsScenarioMenuNode(menuNode.PrevNode, out var prevMenu)
-                        || prevMenu.MenuNumber != 1))
+                        || prevMenu.MenuNumber != (int)MenuType.CON_Start))
                 {
                     throw new ProgramException("자식 메뉴가 있는 메뉴에는 자사건설정이 붙어있어야 합니다.", new Exception(),
                         new ProgramExceptionArg("menuItem", scenarioMenuItem.MenuNumber));

@@ -246,7 +246,7 @@ namespace SyneRix {
 					// When the helper returns no item info, only the default menu from
 					// CreateDefaultScenarioMenu is inserted. Otherwise the new node goes in first
 					// and the item info is inserted after it.
-					var (newNode, newItemInfo) = CreateMenuNodeWidthChild(addMenu, SelectedFileInfo);
+					var (newNode, newItemInfo) = CreateMenuNodeWithChild(addMenu, SelectedFileInfo);
 					if (!(newItemInfo is null)) {
 						selectedNode.Parent.Nodes.Insert(selectedNode.Index, newNode);
 					} else {
@@ -501,17 +501,10 @@ namespace SyneRix {
 
 		private void RenewGotoMenus(IDictionary<int, ScenarioMenuItem> nodesByOffset) {
 			var gotoMenus = nodesByOffset
-				.Where(kv => kv.Value.MenuNumber == 118)
-				.Select(kv => {
-					int itemOffset = kv.Key;
-					ScenarioMenuItem itemInfo = kv.Value;
-					return (
-						itemOffset,
-						itemInfo
-					);
-				});
+				.Where(kv => TargetScenarioTreeNode.IsGotoMenu(kv.Value.MenuNumber))
+				.Select(kv => (kv.Key, kv.Value));
 			foreach (var (itemOffset, itemInfo) in gotoMenus) {
-				// Value 0 of a menu 118 command holds a relative length on load, and the target is
+				// Value 0 of a goto command holds a relative length on load, and the target is
 				// itemOffset + length + 8. For example, a command at offset 100 with length 20
 				// points to the command keyed at 128.
 				int length = Util.ToInt32(itemInfo.Values[0], 0, true);
@@ -639,7 +632,7 @@ namespace SyneRix {
 			}
 			// Marks whether the next command read at this level owns a child block. Only menu
 			// number 1 sets it.
-			isHasChild = menuNumber == 1;
+			isHasChild = menuNumber == (int)MenuType.CON_Start;
 
 			return nextOffset;
 		}

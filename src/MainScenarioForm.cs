@@ -471,18 +471,18 @@ namespace SyneRix
             };
 
             // 줄바꿈 + 종료문까지만 포함한 2가지 메뉴 node 생성
-            var mainChild = this.CreateDefaultScenarioMenu(2, fileInfo);
+            var startMenu = this.CreateDefaultScenarioMenu((int)MenuType.SEQ_Start, fileInfo);
 
-            var mainChild2 = this.CreateDefaultScenarioMenu(0, fileInfo);
-            var mainChild2Child = this.CreateDefaultScenarioMenu(0, fileInfo);
-            mainChild2.Nodes.Add(mainChild2Child);
+            var endMenu = this.CreateDefaultScenarioMenu(0, fileInfo);
+            var endMenuChild = this.CreateDefaultScenarioMenu(0, fileInfo);
+            endMenu.Nodes.Add(endMenuChild);
 
-            sectionNode.Nodes.Add(mainChild);
-            sectionNode.Nodes.Add(mainChild2);
+            sectionNode.Nodes.Add(startMenu);
+            sectionNode.Nodes.Add(endMenu);
             return sectionNode;
         }
 
-        private (TreeNode, TreeNode) CreateMenuNodeWidthChild(int menuNumber, TabFileInfo fileInfo)
+        private (TreeNode, TreeNode) CreateMenuNodeWithChild(int menuNumber, TabFileInfo fileInfo)
         {
             // Only numbers in AvailableParentMenus can have children. For any other number, (null,
             // null) is returned and the caller treats a null target as nothing to insert.
@@ -494,7 +494,7 @@ namespace SyneRix
             // Menu 1 is created as a separate sibling, and menu 0 becomes the child of the new
             // parent menu. The returned pair is (sibling, parent), and the caller inserts both
             // above the selected node.
-            var firstChild = this.CreateDefaultScenarioMenu(1, fileInfo); // 조건 종료
+            var firstChild = this.CreateDefaultScenarioMenu((int)MenuType.CON_Start, fileInfo); // 조건 종료
             var target = this.CreateDefaultScenarioMenu(menuNumber, fileInfo);
             var secondChild = this.CreateDefaultScenarioMenu(0, fileInfo); // 줄바꿈 + 종료문
             target.Nodes.Add(secondChild);
@@ -555,7 +555,7 @@ namespace SyneRix
                     // No menu may be inserted directly after a node whose menu number is 0x1, so
                     // the call returns null and both the tree and the history stay unchanged.
                     if (ScenarioTreeNode.IsScenarioMenuNode(currentNode.PrevNode, out var prevMenuItem)
-                        && prevMenuItem.MenuNumber == 0x1)
+                        && prevMenuItem.MenuNumber == (int)MenuType.CON_Start)
                     {
                         return null;
                     }
@@ -605,7 +605,7 @@ namespace SyneRix
                 this.cbMenus.SelectedItem = menu;
                 var menuNumber = menu.MenuNumber;
 
-                var (firstChild, target) = this.CreateMenuNodeWidthChild(menuNumber, this.SelectedFileInfo);
+                var (firstChild, target) = this.CreateMenuNodeWithChild(menuNumber, this.SelectedFileInfo);
                 if (target == null)
                 {
                     return null;

@@ -33,7 +33,7 @@ namespace SyneRix
         private RadioButton rbMenu;
         private CloseButton btnClose;
         private Label label2;
-        private RadioButton radioButton1;
+        private RadioButton rbText;
         private Label label3;
         private TextBox tbSearchText;
 
@@ -77,15 +77,10 @@ namespace SyneRix
         {
             if (this.drag)
             {
-                Point current;
-                current = new Point(e.X, e.Y);
-                Point self;
-                self = this.PointToScreen(current);
-                Point formLocation;
+                Point screenPoint = this.PointToScreen(e.Location);
                 // Keeps the grabbed point under the cursor. For example, grabbed at (50,10) with
                 // the cursor at screen (500,300), the form moves to (450,290).
-                formLocation = new Point(self.X - this.startPoint.X, self.Y - this.startPoint.Y);
-                this.Location = formLocation;
+                this.Location = new Point(screenPoint.X - this.startPoint.X, screenPoint.Y - this.startPoint.Y);
             }
         }
 
@@ -113,7 +108,7 @@ namespace SyneRix
         /// </summary>
         private bool IsMatch(ScenarioTreeNode node, int menuNumber)
         {
-            if (this.radioButton1.Checked)
+            if (this.rbText.Checked)
             {
                 return node.Text.Contains(this.tbSearchText.Text);
             }
@@ -219,7 +214,7 @@ namespace SyneRix
             this.trackBarOpacity = new TrackBar();
             this.rbMenu = new RadioButton();
             this.label2 = new Label();
-            this.radioButton1 = new RadioButton();
+            this.rbText = new RadioButton();
             this.label3 = new Label();
             this.tbSearchText = new TextBox();
             this.btnClose = new CloseButton();
@@ -316,15 +311,15 @@ namespace SyneRix
             this.label2.TabIndex = 29;
             this.label2.Text = "찾기";
             // 
-            // radioButton1
+            // rbText
             // 
-            this.radioButton1.AutoSize = true;
-            this.radioButton1.Location = new Point(122, 40);
-            this.radioButton1.Name = "radioButton1";
-            this.radioButton1.Size = new Size(87, 16);
-            this.radioButton1.TabIndex = 30;
-            this.radioButton1.Text = "텍스트 검색";
-            this.radioButton1.UseVisualStyleBackColor = true;
+            this.rbText.AutoSize = true;
+            this.rbText.Location = new Point(122, 40);
+            this.rbText.Name = "rbText";
+            this.rbText.Size = new Size(87, 16);
+            this.rbText.TabIndex = 30;
+            this.rbText.Text = "텍스트 검색";
+            this.rbText.UseVisualStyleBackColor = true;
             // 
             // label3
             // 
@@ -363,7 +358,7 @@ namespace SyneRix
             this.ClientSize = new Size(380, 205);
             this.Controls.Add(this.tbSearchText);
             this.Controls.Add(this.label3);
-            this.Controls.Add(this.radioButton1);
+            this.Controls.Add(this.rbText);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.rbMenu);

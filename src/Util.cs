@@ -33,7 +33,7 @@ namespace SyneRix {
         public static int GetAsciiCode(string letter) {
             // Encoding.Default is the system ANSI code page, so whether a letter yields one or two
             // bytes depends on the machine's locale.
-            byte[] bytes = Encoding.Default.GetBytes(letter).ToArray();
+            byte[] bytes = Encoding.Default.GetBytes(letter);
             if (bytes.Length == 1) {
                 return bytes[0];
             } else {

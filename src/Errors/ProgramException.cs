@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 
 namespace SyneRix.Errors
 {
@@ -28,7 +27,7 @@ namespace SyneRix.Errors
         /// </summary>
         public ProgramException(string msg, Exception innerException, params ProgramExceptionArg[] args) : 
             base(msg + (args.Length > 0 ? "\n" : "") +
-                string.Join("\n", args.Select((arg, index) => arg)), innerException)
+                string.Join<ProgramExceptionArg>("\n", args), innerException)
         {
 
         }

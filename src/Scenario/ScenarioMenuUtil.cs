@@ -274,15 +274,15 @@ namespace SyneRix.Scenario
                             // The first word is a count, followed by that many 2-byte variable
                             // numbers. bytes must hold 2 + count*2 bytes, which GetValueTypeLength
                             // guarantees when the values come from ReadValues.
-                            var count = (int) Util.ToUInt16(bytes, 0, true);
-                            var texts1 = new List<string>();
+                            var count = Util.ToUInt16(bytes, 0, true);
+                            var variableTexts = new List<string>();
                             for (var i = 0; i < count; i++)
                             {
-                                value = (int) Util.ToUInt16(bytes, 2 + i * 2, true);
-                                texts1.Add($"Var{value}");
+                                value = Util.ToUInt16(bytes, 2 + i * 2, true);
+                                variableTexts.Add($"Var{value}");
                             }
 
-                            displayText = texts1.Count > 0 ? String.Join(" ", texts1) : Resources.Display_Item_None;
+                            displayText = variableTexts.Count > 0 ? String.Join(" ", variableTexts) : Resources.Display_Item_None;
                             break;
                         case 59:
                             value = Util.ToUInt16(bytes, 0, true);
@@ -458,7 +458,7 @@ namespace SyneRix.Scenario
             {
                 offset += 2;
 
-                var (value, valueOffset) = (menuValueBytes.Skip(offset).Take(length).ToList(), offset);
+                var value = menuValueBytes.Skip(offset).Take(length).ToList();
                 valuesList.Add(value);
                 offset += length;
             }
@@ -551,10 +551,10 @@ namespace SyneRix.Scenario
                     var displayText = condition;
                     if (condition.IndexOf(';') != -1)
                     {
-                        var ConditionEvalPair = StringsParser.Parse(condition, ';', true).Eval(context).ToList();
+                        var conditionEvalPair = StringsParser.Parse(condition, ';', true).Eval(context).ToList();
 
-                        expression = ConditionParser.Parse(ConditionEvalPair[0], "value").Eval(context);
-                        displayText = ConditionEvalPair[1];
+                        expression = ConditionParser.Parse(conditionEvalPair[0], "value").Eval(context);
+                        displayText = conditionEvalPair[1];
                     }
 
                     if (expression) return StringParser.Parse(displayText).Eval(context);

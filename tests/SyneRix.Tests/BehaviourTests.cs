@@ -150,7 +150,7 @@ namespace SyneRix.Tests
                     await editor.Open(path);
                     var search = Private.Field<Form>(editor.Form, "searchForm");
                     editor.Click("menuFindMenu");
-                    Private.Field<RadioButton>(search, "radioButton1").Checked = true;
+                    Private.Field<RadioButton>(search, "rbText").Checked = true;
                     var text = Private.Field<TextBox>(search, "tbSearchText");
                     text.Text = "건너뛴다";
                     editor.Select(editor.Tree.Nodes[0]);

@@ -249,12 +249,9 @@ namespace SyneRix.Scenario.Controls
             var scenarioTreeNode = node as ScenarioTreeNode;
             if (scenarioTreeNode != null)
             {
-                var info = scenarioTreeNode.Info;
-                var bounds = info.Bounds;
+                var bounds = scenarioTreeNode.Info.Bounds;
                 nodeBound.Width = bounds.Width;
-                bounds = info.Bounds;
                 nodeBound.Height = bounds.Height;
-                bounds = info.Bounds;
 
                 // Info.Bounds is recorded in OnDrawNode and may be left of Bounds, so the smaller
                 // X is used.

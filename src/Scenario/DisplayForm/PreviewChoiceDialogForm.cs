@@ -57,7 +57,7 @@ namespace SyneRix.Scenario.DisplayForm {
                 try {
                     // The name goes on row 0 in blue. A failure while drawing it is swallowed, so
                     // the choices still draw.
-                    FontHelper.DrawLines(bitmap, new Point(StartX, StartY), match.Groups[1].Value, 0, 20, Color.Blue, true);
+                    FontHelper.DrawLines(bitmap, new Point(StartX, StartY), match.Groups[1].Value, 0, LineHeight, Color.Blue, true);
                 } catch (Exception) {
                 }
             } else {

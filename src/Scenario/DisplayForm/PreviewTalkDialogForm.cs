@@ -49,7 +49,7 @@ namespace SyneRix.Scenario.DisplayForm {
             USelectResourcesFile res = new USelectResourcesFile(Path.Combine(Properties.Settings.Default.CurrentFolderPath, GameConfigure.GetValue(GameConfigureKey.USelectFileName)));
             bitmap = (Bitmap)res.GetImage(9);
             // Each talk line is kept separately, split on '\n'.
-            lines = ((string)values[0].GetValue()).Split('\n').ToArray();
+            lines = ((string)values[0].GetValue()).Split('\n');
             ShowNextTalk();
 
             // pbLetters is AutoSize, so these lines must come after Image is set for its new size

@@ -328,10 +328,8 @@ namespace SyneRix.Scenario.ValueTypeMenu
         {
             // e.Value must hold a CharSelectType. Any other value still replaces the mode but
             // leaves visibility unchanged.
-            var type = (CharSelectType) e.Value;
-
-            this.type = type;
-            switch (this.type)
+            type = (CharSelectType) e.Value;
+            switch (type)
             {
                 case CharSelectType.List:
                     cbList.Visible = true;

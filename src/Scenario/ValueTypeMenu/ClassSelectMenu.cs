@@ -56,8 +56,7 @@ namespace SyneRix.Scenario.ValueTypeMenu
             {
                 // A value that is not an int, or that is out of range, falls back to the first
                 // class.
-                var realValue = (int) value;
-                cbValues.SelectedIndex = realValue;
+                cbValues.SelectedIndex = (int) value;
             }
             catch (Exception)
             {

@@ -36,16 +36,14 @@ namespace SyneRix.Scenario.ValueTypeMenu
                 return;
             }
 
-            string str = strings[0];
-            ckValue.Text = str;
+            ckValue.Text = strings[0];
         }
 
         public override void SetValue(object value)
         {
             // Only exactly 1 checks the box; any other int unchecks it. A non-int value throws
             // InvalidCastException.
-            bool isTrue = (int) value == 1;
-            ckValue.Checked = isTrue;
+            ckValue.Checked = (int) value == 1;
         }
 
         /// <summary>

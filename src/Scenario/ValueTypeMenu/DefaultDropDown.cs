@@ -69,17 +69,17 @@ namespace SyneRix.Scenario.ValueTypeMenu
 
                 //범위;이름;
 
-                var v = StringsParser.Parse(table, ';', true).Eval(context).ToArray();
+                var parts = StringsParser.Parse(table, ';', true).Eval(context).ToArray();
                 // A comma list becomes one item that matches every listed number and outputs the
                 // first one. For example, "3,5,7;Name" gives one item with Inputs {3,5,7} and
                 // Output 3.
-                if (v[0].Contains(','))
+                if (parts[0].Contains(','))
                 {
-                    var inputs = v[0].Split(',').Select(n => NumberParser.Parse(n).Eval(context)).ToArray();
+                    var inputs = parts[0].Split(',').Select(n => NumberParser.Parse(n).Eval(context)).ToArray();
                     cbValues.Items.Add(new DropdownItemValue
                     {
                         Inputs = inputs,
-                        Text = StringParser.Parse(v[1]).Eval(context),
+                        Text = StringParser.Parse(parts[1]).Eval(context),
                         Output = inputs[0]
                     });
                 }
@@ -87,7 +87,7 @@ namespace SyneRix.Scenario.ValueTypeMenu
                 {
                     // Otherwise the range expands to one item per value. The name is evaluated
                     // with "value" bound to that number, so each item can show its own number.
-                    foreach (var value in RangeParser.Parse(v[0]).Eval(context))
+                    foreach (var value in RangeParser.Parse(parts[0]).Eval(context))
                     {
                         var custom = new Context(new Dictionary<string, object>
                         {
@@ -97,7 +97,7 @@ namespace SyneRix.Scenario.ValueTypeMenu
                         cbValues.Items.Add(new DropdownItemValue
                         {
                             Inputs = Enumerable.Repeat(value, 1),
-                            Text = StringParser.Parse(v[1]).Eval(custom),
+                            Text = StringParser.Parse(parts[1]).Eval(custom),
                             Output = value
                         });
                     }

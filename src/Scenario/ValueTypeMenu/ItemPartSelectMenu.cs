@@ -50,20 +50,20 @@ namespace SyneRix.Scenario.ValueTypeMenu
 
             if (Program.GameData != null && option != null)
             {
-                List<Data.ItemData> weaponList = new List<Data.ItemData>();
+                List<Data.ItemData> partItems = new List<Data.ItemData>();
 
                 // An ItemPartType other than 0, 1 or 2 adds no entries beyond the fixed two.
                 switch (option.ItemPartType)
                 {
                     case 0: //weapon
-                        weaponList = Program.GetWeapons().Select(weapon => new Data.ItemData(
+                        partItems = Program.GetWeapons().Select(weapon => new Data.ItemData(
                             weapon.Index + 2,
                             weapon.Name)).ToList();
                         break;
                     case 1: //armor
                         // Shifts armour so the first armour index maps to 2. With armorBaseIndex
                         // 100, armour 100 becomes 2 and armour 105 becomes 7.
-                        weaponList = Program.GetArmors().Select(armor => new Data.ItemData(
+                        partItems = Program.GetArmors().Select(armor => new Data.ItemData(
                             armor.Index + 2 - armorBaseIndex,
                             armor.Name)).ToList();
                         break;
@@ -71,13 +71,13 @@ namespace SyneRix.Scenario.ValueTypeMenu
                         // Entries at or past consumablesBaseIndex also drop by consumablesCount,
                         // so the numbering skips that range. With base 50, consumables at 60 and
                         // count 10, aux 59 becomes 11 and aux 70 becomes 12.
-                        weaponList = Program.GetAuxiliaries().Select(aux => new Data.ItemData(
+                        partItems = Program.GetAuxiliaries().Select(aux => new Data.ItemData(
                             aux.Index >= consumablesBaseIndex ? aux.Index + 2 - auxBaseIndex - consumablesCount : aux.Index + 2 - auxBaseIndex,
                             aux.Name)).ToList();
                         break;
                 }
 
-                items.AddRange(weaponList);
+                items.AddRange(partItems);
             }
 
             // Items must be in the combo box before SetValue, because selection looks them up
