@@ -16,7 +16,7 @@ using Xunit;
 
 namespace SyneRix.Tests
 {
-    /// <summary> The jobs that ended in an empty or unjoined part. </summary>
+    /// <summary> Goto targets, the collection list, the talk preview, text search, the character option and save all. </summary>
     public class BehaviourTests
     {
         [Fact]

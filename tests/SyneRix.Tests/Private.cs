@@ -5,7 +5,7 @@ using System.Runtime.ExceptionServices;
 
 namespace SyneRix.Tests
 {
-    /// <summary> Reaches the private members of the program's classes, as the issue allows. </summary>
+    /// <summary> Reaches the private members of the program's classes. </summary>
     internal static class Private
     {
         private const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;

@@ -19,7 +19,7 @@ using Xunit;
 
 namespace SyneRix.Tests
 {
-    /// <summary> The rules and error paths the jobs rest on. </summary>
+    /// <summary> The rules and error paths that the editor's commands rest on. </summary>
     public class RuleTests
     {
         private static readonly Encoding Korean = Encoding.GetEncoding("euc-kr");

@@ -19,8 +19,8 @@ using Xunit;
 
 namespace SyneRix.Tests
 {
-    /// <summary> One test a job of the main window, as its user runs it. </summary>
-    public class JobTests
+    /// <summary> The main window's commands, each run as its user runs it. </summary>
+    public class MainWindowTests
     {
         [Fact]
         public void StartLoadsMenusAndSelectsTheDefaultConfig()
