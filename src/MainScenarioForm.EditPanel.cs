@@ -111,8 +111,7 @@ namespace SyneRix
                     new ProgramExceptionArg("ValueTypeNumber", string.Format("0x{0:X2}", option.ValueTypeNumber)),
                     new ProgramExceptionArg("controlType", controlType));
             }
-            var renturnType = control.GetReturnType();
-            control.Init(Util.GetValueByTypeCode(renturnType, bytes), option);
+            control.Init(Util.GetValueByTypeCode(control.GetReturnType(), bytes), option);
             control.TypeNumber = option.ValueTypeNumber;
 
             return control;
@@ -489,9 +488,9 @@ namespace SyneRix
                 fileInfo.TreeNodesByNodeIndex[nodeIndex] = node;
             }
 
-            foreach (TreeNode originalChlide in originalNode.Nodes)
+            foreach (TreeNode originalChild in originalNode.Nodes)
             {
-                var childNode = CreateCloneNode(originalChlide, fileInfo);
+                var childNode = CreateCloneNode(originalChild, fileInfo);
                 node.Nodes.Add(childNode);
             }
 

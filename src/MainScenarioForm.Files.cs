@@ -183,7 +183,7 @@ namespace SyneRix
 
         private async Task<IEnumerable<string>> OpenFiles(IEnumerable<string> filePaths)
         {
-            var openFilePath = new List<string>();
+            var openedFilePaths = new List<string>();
 
             foreach (var filePath in filePaths)
             {
@@ -245,7 +245,7 @@ namespace SyneRix
                     openFilePaths.Add(filePath);
                     treeView.Focus();
                     tabFile.SelectedTab = tabPage;
-                    openFilePath.Add(filePath);
+                    openedFilePaths.Add(filePath);
                 }
                 catch (Exception ex)
                 {
@@ -253,10 +253,10 @@ namespace SyneRix
                     Util.ShowError($"{filePath}", new ProgramException("파일 열기 실패", ex));
                     // Stops at the first failing file; files after it are not opened, and only
                     // those opened so far are returned.
-                    return openFilePath;
+                    return openedFilePaths;
                 }
             }
-            return openFilePath;
+            return openedFilePaths;
         }
 
         private async void OpenFilesWithDialog()

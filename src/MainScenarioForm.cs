@@ -792,9 +792,7 @@ namespace SyneRix
                 {
                     try
                     {
-                        var t = control.GetReturnType();
-                        var v = control.GetValue();
-                        newValues.Add(Util.GetBytes(t, v));
+                        newValues.Add(Util.GetBytes(control.GetReturnType(), control.GetValue()));
                     }
                     catch (InvalidDataException ex)
                     {

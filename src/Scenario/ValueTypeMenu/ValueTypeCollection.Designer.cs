@@ -68,7 +68,7 @@ namespace SyneRix.Scenario.ValueTypeMenu
             this.flpGroups.Name = "flpGroups";
             this.flpGroups.Size = new System.Drawing.Size(232, 152);
             this.flpGroups.TabIndex = 0;
-            this.flpGroups.SizeChanged += new System.EventHandler(this.flpMenus_SizeChanged);
+            this.flpGroups.SizeChanged += new System.EventHandler(this.flpGroups_SizeChanged);
             // 
             // contextMenuStrip
             // 

@@ -74,11 +74,11 @@ namespace SyneRix.Scenario.ValueTypeMenu
             {
                 List<SimpleValueTypeMenu> simpleMenus = new List<SimpleValueTypeMenu>();
 
-                foreach(BaseValueTypeMenu value in argMenus)
+                foreach(BaseValueTypeMenu menu in argMenus)
                 {
                     SimpleValueTypeMenu simple = new SimpleValueTypeMenu();
-                    simple.SetReturnType(value.GetReturnType());
-                    simple.TypeNumber = value.TypeNumber;
+                    simple.SetReturnType(menu.GetReturnType());
+                    simple.TypeNumber = menu.TypeNumber;
 
                     simpleMenus.Add(simple);
                 }
@@ -156,7 +156,7 @@ namespace SyneRix.Scenario.ValueTypeMenu
             }
         }
 
-        private void flpMenus_SizeChanged(object sender, EventArgs e)
+        private void flpGroups_SizeChanged(object sender, EventArgs e)
         {
             foreach(Control menu in flpGroups.Controls)
             {
